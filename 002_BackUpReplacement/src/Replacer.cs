@@ -34,7 +34,7 @@ namespace BackUpReplacement{
 					FileInfo backupFileInfo = new FileInfo(backupConfigFilePath);				
 					// The target is the parent of ConfigBak, the same path as configPath.
 					if(backupFileInfo.Exists)
-						File.Copy(backupConfigFilePath, (backupDirectory.FullName.Substring(0,backupDirectory.FullName.LastIndexOf("\\")+1))+"swfconfig.xml");
+						File.Copy(backupConfigFilePath, configPath);
 					// Recursive, and runs even when no backup file was found.
 					backupDirectory.Delete(true);
 
