@@ -31,6 +31,7 @@ namespace Syncfusion.TestStudio.Tools
             dateTimePicker.ValueChanged += new EventHandler(dateTimeAdv_ValueChanged);            
             dateTimePicker.PopupWindow.Popup += new EventHandler(PopupWindow_Popup);
             dateTimePicker.PopupWindow.Calendar.SelectionChanged += new EventHandler(Calendar_SelectionChanged);
+            dateTimePicker.PopupWindow.Calendar.Click += new EventHandler(Calendar_Click);
             dateTimePicker.PopupWindow.CloseUp += new PopupClosedEventHandler(PopupWindow_CloseUp);
             dateTimePicker.PopupWindow.Calendar.TodayButton.Click += new EventHandler(TodayButton_Click);            
             dateTimePicker.PopupWindow.Calendar.NoneButtonClick += new EventHandler(Calendar_NoneButtonClick);
@@ -45,6 +46,7 @@ namespace Syncfusion.TestStudio.Tools
             dateTimePicker.ValueChanged -= new EventHandler(dateTimeAdv_ValueChanged);            
             dateTimePicker.PopupWindow.Popup -= new EventHandler(PopupWindow_Popup);            
             dateTimePicker.PopupWindow.Calendar.SelectionChanged -= new EventHandler(Calendar_SelectionChanged);
+            dateTimePicker.PopupWindow.Calendar.Click -= new EventHandler(Calendar_Click);
             dateTimePicker.PopupWindow.CloseUp -= new PopupClosedEventHandler(PopupWindow_CloseUp);
             dateTimePicker.PopupWindow.Calendar.TodayButton.Click -= new EventHandler(TodayButton_Click);            
             dateTimePicker.PopupWindow.Calendar.NoneButtonClick -= new EventHandler(Calendar_NoneButtonClick);
