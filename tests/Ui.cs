@@ -22,6 +22,11 @@ namespace TestStudio.Tests
             window.Controls.Add(control);
             window.Show();
             Application.DoEvents();
+            return Attach<T>(control);
+        }
+
+        protected static T Attach<T>(Control control) where T : CustomServerBase, new()
+        {
             var server = new T { SourceControl = control };
             server.InitEventListener();
             return server;
@@ -81,11 +86,36 @@ namespace TestStudio.Tests
                 mouse.MouseClick(at.X, at.Y, MOUSE_BUTTON.MOUSE_LEFT);
         }
 
-        protected static void Key(Control control, Keys key)
+        /// <summary>A press of the keys, as the control's key handling receives it.</summary>
+        protected static void Key(Control control, Keys keys)
         {
-            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (int message in new[] { 0x100, 0x101 })
-                wndProc.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)(int)key, IntPtr.Zero) });
+            Call(control, "OnKeyDown", new KeyEventArgs(keys));
+            Call(control, "OnKeyUp", new KeyEventArgs(keys));
+        }
+
+        protected static void Type(Control control, string text)
+        {
+            foreach (char key in text)
+                Call(control, "OnKeyPress", new KeyPressEventArgs(key));
+        }
+
+        /// <summary>The left button pressed at one point and released at another.</summary>
+        protected static void Drag(Control control, Point from, Point to)
+        {
+            Send(control, 0x201, 1, from);
+            Send(control, 0x200, 1, to);
+            Send(control, 0x202, 0, to);
+        }
+
+        static void Call(Control control, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+        }
+
+        static void Send(Control control, int message, int buttons, Point at)
+        {
+            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)buttons, (IntPtr)((at.Y << 16) | at.X)) });
         }
     }
 }

@@ -1,4 +1,4 @@
-using Syncfusion.Grid.Windows;
+using Syncfusion.Windows.Forms.Grid;
 using System.Windows.Forms;
 using Mercury.QTP.CustomServer;
 

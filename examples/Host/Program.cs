@@ -1,5 +1,6 @@
 // The test tool's part, as far as the add-in needs it: a window standing in for an application under
-// test, the servers that a swfconfig.xml names attached to its controls, and replay of a steps file.
+// test (and the sample grid window), the servers that a swfconfig.xml names attached to their controls,
+// and replay of a steps file.
 // Usage: mono Host.exe <swfconfig.xml> [steps file]
 using System;
 using System.Collections.Generic;
@@ -38,10 +39,12 @@ namespace Host
                 new DateTimePickerAdv { Name = "dateTimePickerAdv1", Location = new Point(10, 40), Width = 250 },
                 groupBar1, groupView1, tabControlAdv1
             });
-            var windows = new List<Form> { window };
+            // The sample grid window, as its program creates it, with its gridControl1.
+            var windows = new List<Form> { window, new TestingGridControl.Form1() };
 
             window.Shown += delegate
             {
+                windows[1].Show();
                 Attach(args[0], windows);
                 if (args.Length > 1)
                 {
