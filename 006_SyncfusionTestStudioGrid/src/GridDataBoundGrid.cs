@@ -36,6 +36,8 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			// remove handlers in pairs, or a released server keeps recording.
 			gridGDBG.CurrentCellAcceptedChanges += new CancelEventHandler( gridGDBG_CurrentCellAcceptedChanges);
 			gridGDBG.CurrentCellMoved += new GridCurrentCellMovedEventHandler( gridGDBG_CurrentCellMoved);
+			gridGDBG.CurrentCellStartEditing += new CancelEventHandler( gridGDBG_CurrentCellStartEditing);
+			gridGDBG.CurrentCellEditingComplete += new EventHandler( gridGDBG_CurrentCellEditingComplete);
 			
 			gridGDBG.CellClick += new GridCellClickEventHandler(gridGDBG_CellClick);
 			gridGDBG.CellDoubleClick += new GridCellClickEventHandler(gridGDBG_CellDoubleClick);
@@ -67,6 +69,8 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			// the same target compare equal.
 			gridGDBG.CurrentCellAcceptedChanges -= new CancelEventHandler( gridGDBG_CurrentCellAcceptedChanges);
 			gridGDBG.CurrentCellMoved -= new GridCurrentCellMovedEventHandler( gridGDBG_CurrentCellMoved);
+			gridGDBG.CurrentCellStartEditing -= new CancelEventHandler( gridGDBG_CurrentCellStartEditing);
+			gridGDBG.CurrentCellEditingComplete -= new EventHandler( gridGDBG_CurrentCellEditingComplete);
 	
 			gridGDBG.CellClick -= new GridCellClickEventHandler(gridGDBG_CellClick);
 			gridGDBG.CellDoubleClick -= new GridCellClickEventHandler(gridGDBG_CellDoubleClick);

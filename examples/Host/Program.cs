@@ -4,6 +4,7 @@
 // Usage: mono Host.exe <swfconfig.xml> [steps file]
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -12,6 +13,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Mercury.QTP.CustomServer;
+using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Tools;
 
 namespace Host
@@ -23,7 +25,7 @@ namespace Host
         [STAThread]
         static void Main(string[] args)
         {
-            var window = new Form { Text = "Application under test", ClientSize = new Size(660, 300) };
+            var window = new Form { Text = "Application under test", ClientSize = new Size(660, 430) };
             var groupBar1 = new GroupBar { Name = "groupBar1", Location = new Point(10, 80), Size = new Size(150, 200) };
             var groupView1 = new GroupView { Name = "groupView1", Location = new Point(170, 80), Size = new Size(150, 200) };
             var tabControlAdv1 = new TabControlAdv { Name = "tabControlAdv1", Location = new Point(330, 80), Size = new Size(320, 200) };
@@ -33,8 +35,17 @@ namespace Host
                 groupView1.GroupViewItems.Add(new GroupViewItem { Text = "View item " + i });
                 tabControlAdv1.TabPages.Add(new TabPage { Name = "tabPage" + i, Text = "Page " + i });
             }
+            var people = new DataTable("People");
+            people.Columns.Add("Name", typeof(string));
+            people.Columns.Add("Age", typeof(int));
+            people.Columns.Add("Member", typeof(bool));
+            people.Rows.Add("Ann", 34, true);
+            people.Rows.Add("Bob", 27, false);
+            people.Rows.Add("Cid", 45, true);
+            var gridDataBoundGrid1 = new GridDataBoundGrid { Name = "gridDataBoundGrid1", Location = new Point(10, 290), Size = new Size(320, 130), DataSource = people };
             window.Controls.AddRange(new Control[]
             {
+                gridDataBoundGrid1,
                 new CheckBoxAdv { Name = "checkBoxAdv1", Text = "CheckBoxAdv", Location = new Point(10, 10), Width = 150 },
                 new DateTimePickerAdv { Name = "dateTimePickerAdv1", Location = new Point(10, 40), Width = 250 },
                 groupBar1, groupView1, tabControlAdv1
@@ -44,6 +55,8 @@ namespace Host
 
             window.Shown += delegate
             {
+                windows[1].StartPosition = FormStartPosition.Manual;
+                windows[1].Location = new Point(window.Right, window.Top);
                 windows[1].Show();
                 Attach(args[0], windows);
                 if (args.Length > 1)

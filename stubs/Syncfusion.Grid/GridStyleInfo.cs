@@ -12,7 +12,8 @@ namespace Syncfusion.Windows.Forms.Grid
     public class GridStyleInfo
     {
         internal GridModel Model;
-        /// <summary>Where a bound cell writes its value (its data row).</summary>
+        /// <summary>Where a bound cell reads and writes its value (its data row).</summary>
+        internal Func<object> Load;
         internal Action<object> Store;
         object cellValue;
 
@@ -29,7 +30,11 @@ namespace Syncfusion.Windows.Forms.Grid
 
         public object CellValue
         {
-            get { return cellValue ?? ""; }
+            get
+            {
+                object value = Load != null ? Load() : cellValue;
+                return value == null || value is DBNull ? "" : value;
+            }
             set
             {
                 cellValue = value;
