@@ -49,6 +49,10 @@ namespace Syncfusion.TestStudio.Grid
                     gridGGC_TableControlCurrentCellMoved);
                 gridGGC.TableControlCurrentCellAcceptedChanges += new GridTableControlCancelEventHandler(
                     this.gridGGC_TableControlCurrentCellAcceptedChanges);
+                gridGGC.TableControlCurrentCellStartEditing += new GridTableControlCancelEventHandler(
+                    this.gridGGC_TableControlCurrentCellStartEditing);
+                gridGGC.TableControlCurrentCellEditingComplete += new GridTableControlEventHandler(
+                    this.gridGGC_TableControlCurrentCellEditingComplete);
                 // Both scroll bars share one handler, which records the vertical and horizontal
                 // positions together.
                 gridGGC.TableControl.HScrollBar.ValueChanged +=new EventHandler(GGCScrollBar_ValueChanged);
@@ -84,6 +88,10 @@ namespace Syncfusion.TestStudio.Grid
                     gridGGC_TableControlCurrentCellMoved);
                 gridGGC.TableControlCurrentCellAcceptedChanges  -= new GridTableControlCancelEventHandler(
                     this.gridGGC_TableControlCurrentCellAcceptedChanges );
+                gridGGC.TableControlCurrentCellStartEditing -= new GridTableControlCancelEventHandler(
+                    this.gridGGC_TableControlCurrentCellStartEditing);
+                gridGGC.TableControlCurrentCellEditingComplete -= new GridTableControlEventHandler(
+                    this.gridGGC_TableControlCurrentCellEditingComplete);
                 gridGGC.TableControl.HScrollBar.ValueChanged -=new EventHandler(GGCScrollBar_ValueChanged);
                 gridGGC.TableControl.VScrollBar.ValueChanged -=new EventHandler(GGCScrollBar_ValueChanged);
                 gridGGC.TableModel.RowHeightsChanged -=new GridRowColSizeChangedEventHandler(TableModel_RowHeightsChanged);
@@ -535,7 +543,7 @@ namespace Syncfusion.TestStudio.Grid
                 // levels. Parsing happens before the single-table check, so a path that cannot be
                 // parsed throws here.
                 int recordNumber = returnrecord(record.ToString());
-                int tableNumber = returntable (record.ToString());
+                int tableNumber = nexttable (record.ToString());
                 string remainString = remainingstring (record.ToString());
                 
                 SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
@@ -586,7 +594,7 @@ namespace Syncfusion.TestStudio.Grid
             {
                 PrepareForReplay((uint)int.MaxValue);
                 int recordNumber = returnrecord(record.ToString());
-                int tableNumber = returntable (record.ToString());
+                int tableNumber = nexttable (record.ToString());
                 string remainString = remainingstring (record.ToString());
                 SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
                 gridGGC.Focus();
@@ -821,7 +829,7 @@ namespace Syncfusion.TestStudio.Grid
                     int recordNumber, tableNumber, rowIndex;
                     string remainString;
                     recordNumber = returnrecord(row.ToString());
-                    tableNumber = returntable(row.ToString());
+                    tableNumber = nexttable(row.ToString());
                     remainString = remainingstring(row.ToString());
                     rowIndex = 0;
                     if(IsSingleTable (row.ToString()))
@@ -873,7 +881,7 @@ namespace Syncfusion.TestStudio.Grid
                     int recordNumber, tableNumber;
                     string remainString;
                     recordNumber = returnrecord(row.ToString());
-                    tableNumber= returntable(row.ToString());
+                    tableNumber= nexttable(row.ToString());
                     remainString = remainingstring(row.ToString());
                     int rowIndex = 0;
                     if(IsSingleTable(row.ToString()))
@@ -1214,37 +1222,33 @@ namespace Syncfusion.TestStudio.Grid
         /// <summary>
         /// Reads the record index from the first path segment, which is the text before the first
         /// ';'. If the segment has a "table:" prefix, only the part after ':' is used. For example,
-        /// "2;1:3" gives 2, and "1:3;4" gives 3. Throws FormatException if that part is not an
+        /// "2;1:3" gives 2, and "1:3" gives 3. Throws FormatException if that part is not an
         /// integer.
         /// </summary>
         private int returnrecord(string a)
         {
             if(a.IndexOf(";")!=-1)
-            {
                 a = a.Substring(0,a.IndexOf(";"));
-                if(a.IndexOf(":") !=-1)
-                    a = a.Substring(a.IndexOf(":")+1, a.Length-(a.IndexOf(":")+1));
-            }
+            if(a.IndexOf(":") !=-1)
+                a = a.Substring(a.IndexOf(":")+1, a.Length-(a.IndexOf(":")+1));
             return int.Parse(a);		  
         }
 
         /// <summary>
-        /// Gives the table index used to step into the next nesting level. The recursive walkers
-        /// use it together with returnrecord for each segment.
+        /// Gives the table index used to step into the next nesting level: the "table:" prefix of
+        /// the segment after the first ';', or 0. For example, "2;1:3" gives 1, and "2;3" gives 0.
+        /// The replay methods and the recursive walkers use it together with returnrecord for each
+        /// segment.
         /// </summary>
         private int nexttable(string a)
         {
             if(a.IndexOf(";")!=-1)
             {
-                a = a.Substring(a.IndexOf(";"),a.Length-a.IndexOf(";"));
+                a = a.Substring(a.IndexOf(";")+1,a.Length-a.IndexOf(";")-1);
                 if(a.IndexOf(";")!=-1)
-                {
                     a = a.Substring(0,a.IndexOf(";"));
-                    if(a.IndexOf(":") != -1)
-                        a= a.Substring(0,a.IndexOf(":"));
-                    else 
-                        a="0";
-                }
+                if(a.IndexOf(":") != -1)
+                    a= a.Substring(0,a.IndexOf(":"));
                 else 
                     a="0";
             }

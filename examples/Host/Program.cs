@@ -25,7 +25,7 @@ namespace Host
         [STAThread]
         static void Main(string[] args)
         {
-            var window = new Form { Text = "Application under test", ClientSize = new Size(660, 430) };
+            var window = new Form { Text = "Application under test", ClientSize = new Size(1000, 430) };
             var groupBar1 = new GroupBar { Name = "groupBar1", Location = new Point(10, 80), Size = new Size(150, 200) };
             var groupView1 = new GroupView { Name = "groupView1", Location = new Point(170, 80), Size = new Size(150, 200) };
             var tabControlAdv1 = new TabControlAdv { Name = "tabControlAdv1", Location = new Point(330, 80), Size = new Size(320, 200) };
@@ -43,9 +43,29 @@ namespace Host
             people.Rows.Add("Bob", 27, false);
             people.Rows.Add("Cid", 45, true);
             var gridDataBoundGrid1 = new GridDataBoundGrid { Name = "gridDataBoundGrid1", Location = new Point(10, 290), Size = new Size(320, 130), DataSource = people };
+            var shop = new DataSet();
+            DataTable customers = shop.Tables.Add("Customers"), orders = shop.Tables.Add("Orders");
+            customers.Columns.Add("Id", typeof(int));
+            customers.Columns.Add("Name", typeof(string));
+            customers.Columns.Add("Vip", typeof(bool));
+            orders.Columns.Add("CustomerId", typeof(int));
+            orders.Columns.Add("Product", typeof(string));
+            orders.Columns.Add("Qty", typeof(int));
+            string[] products = { "Tea", "Jam", "Pen", "Ink", "Cup", "Mug" };
+            for (int i = 0; i < 3; i++)
+            {
+                customers.Rows.Add(i + 1, new[] { "Ann", "Bob", "Cid" }[i], i != 1);
+                orders.Rows.Add(i + 1, products[2 * i], i + 1);
+                orders.Rows.Add(i + 1, products[2 * i + 1], 2 * i + 2);
+            }
+            shop.Relations.Add("CustomerOrders", customers.Columns["Id"], orders.Columns["CustomerId"]);
+            var gridGroupingControl1 = new Syncfusion.Windows.Forms.Grid.Grouping.GridGroupingControl
+            {
+                Name = "gridGroupingControl1", Location = new Point(670, 10), Size = new Size(320, 410), DataSource = shop, DataMember = "Customers"
+            };
             window.Controls.AddRange(new Control[]
             {
-                gridDataBoundGrid1,
+                gridDataBoundGrid1, gridGroupingControl1,
                 new CheckBoxAdv { Name = "checkBoxAdv1", Text = "CheckBoxAdv", Location = new Point(10, 10), Width = 150 },
                 new DateTimePickerAdv { Name = "dateTimePickerAdv1", Location = new Point(10, 40), Width = 250 },
                 groupBar1, groupView1, tabControlAdv1

@@ -372,6 +372,14 @@ namespace Syncfusion.Windows.Forms.Grid
             grid.OnCurrentCellMoved(new GridCurrentCellMovedEventArgs());
         }
 
+        /// <summary>Puts the current cell on a row and column without raising CurrentCellMoved.</summary>
+        internal void Place(int rowIndex, int colIndex)
+        {
+            RowIndex = rowIndex;
+            ColIndex = colIndex;
+            grid.Invalidate();
+        }
+
         public void BeginEdit()
         {
             if (IsEditing || RowIndex < 0)
