@@ -15,7 +15,7 @@ namespace Syncfusion.Windows.Forms.Grid
         int pressedRow = -1, pressedCol = -1, anchorRow, anchorCol, endRow, endCol;
         bool dragging;
 
-        public GridControlBase(GridModel model)
+        protected GridControlBase(GridModel model)
         {
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.StandardClick | ControlStyles.StandardDoubleClick | ControlStyles.Selectable, true);
             Model = model;

@@ -382,13 +382,13 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
         protected internal override void OnCurrentCellStartEditing(CancelEventArgs e)
         {
             base.OnCurrentCellStartEditing(e);
-            owner.OnTableControlCurrentCellStartEditing(new GridTableControlCancelEventArgs(this, e));
+            owner.OnTableControlCurrentCellStartEditing(new GridTableControlCancelEventArgs(this));
         }
 
         protected internal override void OnCurrentCellAcceptedChanges(CancelEventArgs e)
         {
             base.OnCurrentCellAcceptedChanges(e);
-            owner.OnTableControlCurrentCellAcceptedChanges(new GridTableControlCancelEventArgs(this, e));
+            owner.OnTableControlCurrentCellAcceptedChanges(new GridTableControlCancelEventArgs(this));
         }
 
         protected internal override void OnCurrentCellEditingComplete(EventArgs e)
@@ -485,12 +485,9 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
 
     public class GridTableControlCancelEventArgs : GridTableControlEventArgs
     {
-        public GridTableControlCancelEventArgs(GridTableControl tableControl, CancelEventArgs inner) : base(tableControl)
+        public GridTableControlCancelEventArgs(GridTableControl tableControl) : base(tableControl)
         {
-            Inner = inner;
         }
-
-        public CancelEventArgs Inner { get; private set; }
     }
 
     public delegate void GridTableControlCancelEventHandler(object sender, GridTableControlCancelEventArgs e);

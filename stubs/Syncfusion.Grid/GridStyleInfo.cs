@@ -145,9 +145,9 @@ namespace Syncfusion.Windows.Forms.Grid
             Weight = weight;
         }
 
-        public GridBorderStyle Style { get; private set; }
-        public Color Color { get; private set; }
-        public GridBorderWeight Weight { get; private set; }
+        internal GridBorderStyle Style { get; private set; }
+        internal Color Color { get; private set; }
+        internal GridBorderWeight Weight { get; private set; }
     }
 
     public class GridBordersInfo
