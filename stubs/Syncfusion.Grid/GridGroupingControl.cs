@@ -207,19 +207,19 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (PropertyChanged != null) PropertyChanged(this, new DescriptorPropertyChangedEventArgs("TableDescriptor", inner));
         }
 
-        internal void Raise(Delegate handler, EventArgs e)
-        {
-            if (handler != null) handler.DynamicInvoke(this, e);
-        }
+        internal void OnTableControlCurrentCellMoved(GridTableControlCurrentCellMovedEventArgs e) { if (TableControlCurrentCellMoved != null) TableControlCurrentCellMoved(this, e); }
+        internal void OnTableControlCurrentCellStartEditing(GridTableControlCancelEventArgs e) { if (TableControlCurrentCellStartEditing != null) TableControlCurrentCellStartEditing(this, e); }
+        internal void OnTableControlCurrentCellAcceptedChanges(GridTableControlCancelEventArgs e) { if (TableControlCurrentCellAcceptedChanges != null) TableControlCurrentCellAcceptedChanges(this, e); }
+        internal void OnTableControlCurrentCellEditingComplete(GridTableControlEventArgs e) { if (TableControlCurrentCellEditingComplete != null) TableControlCurrentCellEditingComplete(this, e); }
+        internal void OnTableControlPushButtonClick(GridTableControlCellPushButtonClickEventArgs e) { if (TableControlPushButtonClick != null) TableControlPushButtonClick(this, e); }
+        internal void OnTableControlQueryAllowSortColumn(GridQueryAllowSortColumnEventArgs e) { if (TableControlQueryAllowSortColumn != null) TableControlQueryAllowSortColumn(this, e); }
+        internal void OnTableControlQueryAllowDragColumn(GridQueryAllowDragColumnEventArgs e) { if (TableControlQueryAllowDragColumn != null) TableControlQueryAllowDragColumn(this, e); }
 
-        internal void OnTableControlCurrentCellMoved(GridTableControlCurrentCellMovedEventArgs e) { Raise(TableControlCurrentCellMoved, e); }
-        internal void OnTableControlCurrentCellStartEditing(GridTableControlCancelEventArgs e) { Raise(TableControlCurrentCellStartEditing, e); }
-        internal void OnTableControlCurrentCellAcceptedChanges(GridTableControlCancelEventArgs e) { Raise(TableControlCurrentCellAcceptedChanges, e); }
-        internal void OnTableControlCurrentCellEditingComplete(GridTableControlEventArgs e) { Raise(TableControlCurrentCellEditingComplete, e); }
-        internal void OnTableControlCellClick(GridTableControlCellClickEventArgs e, bool twice) { Raise(twice ? TableControlCellDoubleClick : TableControlCellClick, e); }
-        internal void OnTableControlPushButtonClick(GridTableControlCellPushButtonClickEventArgs e) { Raise(TableControlPushButtonClick, e); }
-        internal void OnTableControlQueryAllowSortColumn(GridQueryAllowSortColumnEventArgs e) { Raise(TableControlQueryAllowSortColumn, e); }
-        internal void OnTableControlQueryAllowDragColumn(GridQueryAllowDragColumnEventArgs e) { Raise(TableControlQueryAllowDragColumn, e); }
+        internal void OnTableControlCellClick(GridTableControlCellClickEventArgs e, bool twice)
+        {
+            GridTableControlCellClickEventHandler handler = twice ? TableControlCellDoubleClick : TableControlCellClick;
+            if (handler != null) handler(this, e);
+        }
     }
 
     public class GridEngine

@@ -14,7 +14,7 @@ namespace Syncfusion.Windows.Forms.Grid
     {
         readonly List<List<GridStyleInfo>> cells = new List<List<GridStyleInfo>>();
 
-        public GridModel()
+        internal GridModel()
         {
             BaseStylesMap = new GridBaseStylesMap();
             TableStyle = new GridStyleInfo();

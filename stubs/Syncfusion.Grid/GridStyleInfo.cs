@@ -108,7 +108,7 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public class GridCheckBoxOptions
     {
-        public GridCheckBoxOptions()
+        internal GridCheckBoxOptions()
         {
             CheckedValue = "True";
             UncheckedValue = "False";
@@ -165,7 +165,7 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public class GridBaseStyle
     {
-        public GridBaseStyle()
+        internal GridBaseStyle()
         {
             StyleInfo = new GridStyleInfo();
         }

@@ -367,7 +367,7 @@ namespace Syncfusion.Grouping
 
         void Add(List<Element> shown, object container, List<Record> records, int level, string key)
         {
-            if (level < GroupedColumns.Count)
+            if (level < GroupedColumns.Items.Count)
             {
                 string column = GroupedColumns.Items[level].Name;
                 foreach (var same in records.GroupBy(r => Convert.ToString(r.Row[column])).OrderBy(g => g.Key))
@@ -431,8 +431,6 @@ namespace Syncfusion.Grouping
             this.table = table;
             this.grouped = grouped;
         }
-
-        public int Count { get { return Items.Count; } }
 
         /// <summary>The column's descriptor, null when it is not in the collection.</summary>
         public SortColumnDescriptor this[string name]
@@ -520,11 +518,7 @@ namespace Syncfusion.Grouping
     {
         readonly TableDescriptor child;
 
-        public DescriptorPropertyChangedEventArgs(string propertyName, EventArgs inner) : this(propertyName, inner, null)
-        {
-        }
-
-        internal DescriptorPropertyChangedEventArgs(string propertyName, EventArgs inner, TableDescriptor child)
+        internal DescriptorPropertyChangedEventArgs(string propertyName, EventArgs inner, TableDescriptor child = null)
         {
             PropertyName = propertyName;
             Inner = inner;

@@ -23,7 +23,7 @@ namespace Syncfusion.Windows.Forms.Tools
         DateTime value = DateTime.Today;
         bool onDay;
 
-        public MonthCalendarAdv()
+        internal MonthCalendarAdv()
         {
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.StandardClick | ControlStyles.StandardDoubleClick, true);
             BackColor = SystemColors.Window;
@@ -120,7 +120,7 @@ namespace Syncfusion.Windows.Forms.Tools
     /// <summary>The drop-down of a DateTimePickerAdv: a borderless window shown at a screen point.</summary>
     public class DateTimePopupWindow : Form
     {
-        public DateTimePopupWindow()
+        internal DateTimePopupWindow()
         {
             FormBorderStyle = FormBorderStyle.None;
             ShowInTaskbar = false;
