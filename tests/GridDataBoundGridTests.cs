@@ -60,7 +60,7 @@ namespace TestStudio.Tests
         }
 
         [Fact]
-        public void SetCellDataWritesOnlyTheCellTypesItKnows()
+        public void SetCellDataWritesEachCellTypeItsOwnWay()
         {
             var server = Bound();
             var values = new List<object>();
@@ -71,11 +71,8 @@ namespace TestStudio.Tests
             }
             Assert.Equal(new object[] { false, true, DBNull.Value }, values);
 
-            // A plain text cell is not written, but the step is reported.
+            // A plain text cell is written as given, and the step is reported.
             Assert.Equal(Lines("General grid SetCellData 1, 1, \"Zed\""), Printed(() => server.SetCellData(1, 1, "Zed")));
-            Assert.Equal("Ann", people.Rows[0]["Name"]);
-            grid.Model[1, 1].CellType = "OriginalTextBox";
-            server.SetCellData(1, 1, "Zed");
             Assert.Equal("Zed", people.Rows[0]["Name"]);
 
             grid.Model[2, 1].CellType = "ComboBox";

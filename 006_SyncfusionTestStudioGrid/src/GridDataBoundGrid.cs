@@ -136,8 +136,8 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 				str = combo.ListBoxPart.SelectedIndex.ToString();
 			}
 		}
-		// Cell types not handled above are recorded with their raw value. SetCellData does not
-		// write those types back.
+		// Cell types not handled above are recorded with their raw value, which SetCellData
+		// writes back as given.
 		RecordFunction("SetCellData", RecordingMode.RECORD_SEND_LINE, row, col, str);
 	}
 
@@ -586,7 +586,7 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 							gridGDBG.Model[iRow,iCol].CellValue = combo.ListBoxPart.Items[index];
 						}
 					}
-					else if( ( gridGDBG.Model[iRow,iCol].CellType == "Currency") || ( gridGDBG.Model[iRow,iCol].CellType == "MaskEdit") || ( gridGDBG.Model[iRow,iCol].CellType == "OriginalTextBox"))
+					else
 					{
 						gridGDBG.Model[iRow,iCol].CellValue = str;
 					}
