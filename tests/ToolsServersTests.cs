@@ -54,14 +54,18 @@ namespace TestStudio.Tests
             Rectangle header = tabs.GetTabRect(1);
             Assert.Equal(new[] { "tabControlAdv1 SelectPage 1, \"tabPage2\", \"Page 2\"" }, Printed(() => Click(tabs, header.Location + new Size(5, 5))));
             Assert.Equal(1, tabs.SelectedIndex);
-            Assert.Single(Printed(() => Key(tabs, Keys.Right)));
+            // A key is recorded once the control has switched to the next tab.
+            Assert.Equal(new[] { "tabControlAdv1 SelectPage 2, \"tabPage3\", \"Page 3\"" }, Printed(() => Key(tabs, Keys.Right)));
 
-            Assert.Equal(new[] { "General tabControlAdv1 SelectPage 2, \"renamed\", \"Third\"" }, Printed(() => server.SelectPage(2, "renamed", "Third")));
-            Assert.Equal("Third", tabs.SelectedTab.Text);
+            server.ReleaseEventListener();
+            Assert.Equal(new[] { "General tabControlAdv1 SelectPage 0, \"tabPage1\", \"Page 1\"" }, Printed(() => server.SelectPage(0, "tabPage1", "Page 1")));
+            // A tab that no longer matches the recorded one fails the step and is left as it is.
+            Assert.Equal(new[] { "Failed tabControlAdv1 SelectPage 2, \"tabPage3\", \"Page 3\"" }, Printed(() => server.SelectPage(2, "renamed", "Third")));
+            Assert.Equal("Page 3", tabs.SelectedTab.Text);
         }
 
         [Fact]
-        public void IndexOutOfRangeShowsAMessageAndReportsNothing()
+        public void IndexOutOfRangeReportsTheStepFailed()
         {
             var tabs = Tabs();
             var tabServer = Serve<Srv.TabControlAdv>(tabs);
@@ -71,12 +75,18 @@ namespace TestStudio.Tests
             var viewServer = Serve<Srv.GroupView>(view);
 
             string[] printed = null;
-            Assert.Equal(1, MessageBoxes(() => printed = Printed(() => tabServer.SelectPage(7, "x", "y"))));
-            Assert.Empty(printed);
-            Assert.Equal(1, MessageBoxes(() => printed = Printed(() => barServer.SelectItem(5, "x"))));
-            Assert.Empty(printed);
-            Assert.Equal(2, MessageBoxes(() => printed = Printed(() => { viewServer.SelectItem(5, "x"); viewServer.DropItem(5, "x"); })));
-            Assert.Empty(printed);
+            Assert.Equal(0, MessageBoxes(() => printed = Printed(() =>
+            {
+                tabServer.SelectPage(7, "x", "y");
+                barServer.SelectItem(5, "x");
+                viewServer.SelectItem(5, "x");
+                viewServer.DropItem(5, "x");
+            })));
+            Assert.Equal(new[]
+            {
+                "Failed tabControlAdv1 SelectPage 7, \"x\", \"y\"", "Failed groupBar1 SelectItem 5, \"x\"",
+                "Failed groupView1 SelectItem 5, \"x\"", "Failed groupView1 DropItem 5, \"x\""
+            }, printed);
         }
 
         [Fact]
@@ -92,9 +102,11 @@ namespace TestStudio.Tests
             Assert.Equal(1, bar.SelectedItem);
             Assert.Empty(Printed(() => Click(bar, new Point(10, 100))));
 
-            Assert.Equal(new[] { "General groupBar1 SelectItem 2, \"Renamed\"" }, Printed(() => server.SelectItem(2, "Renamed")));
+            Assert.Equal(new[] { "General groupBar1 SelectItem 2, \"Bar item 3\"" }, Printed(() => server.SelectItem(2, "Bar item 3")));
             Assert.Equal(2, bar.SelectedItem);
-            Assert.Equal("Renamed", bar.GroupBarItems[2].Text);
+            // An item renamed since recording fails the step and keeps its text.
+            Assert.Equal(new[] { "Failed groupBar1 SelectItem 0, \"Bar item 1\"" }, Printed(() => server.SelectItem(0, "Renamed")));
+            Assert.Equal("Bar item 1", bar.GroupBarItems[0].Text);
 
             Assert.Equal(0, server.CheckStack(bar));
             bar.StackedMode = true;
@@ -124,10 +136,12 @@ namespace TestStudio.Tests
             view.ButtonView = true;
             Assert.Equal(new[] { "groupView1 DropItem 1, \"View item 2\"" }, Printed(view.Drop));
 
-            Assert.Equal(new[] { "Passed groupView1 SelectItem 2, \"Renamed\"" }, Printed(() => server.SelectItem(2, "Renamed")));
-            Assert.Equal(new[] { "Passed groupView1 DropItem 0, \"Dropped\"" }, Printed(() => server.DropItem(0, "Dropped")));
+            Assert.Equal(new[] { "Passed groupView1 SelectItem 2, \"View item 3\"" }, Printed(() => server.SelectItem(2, "View item 3")));
+            // An item renamed since recording fails the step and keeps its text.
+            Assert.Equal(new[] { "Failed groupView1 SelectItem 1, \"View item 2\"", "Failed groupView1 DropItem 0, \"View item 1\"" },
+                Printed(() => { server.SelectItem(1, "Renamed"); server.DropItem(0, "Dropped"); }));
             Assert.Equal(0, view.SelectedItem);
-            Assert.Equal("Dropped", view.GroupViewItems[0].Text);
+            Assert.Equal("View item 1", view.GroupViewItems[0].Text);
         }
 
         [Fact]
@@ -184,11 +198,14 @@ namespace TestStudio.Tests
             Assert.Equal(new[] { "Passed dateTimePickerAdv1 SetCalendarValue True, \"" + newYear + "\"" }, Printed(() => server.SetCalendarValue(true, newYear)));
             Assert.Equal(new[] { "Passed dateTimePickerAdv1 SetTodayValue \"" + christmas + "\"" }, Printed(() => server.SetTodayValue(christmas)));
             Assert.Equal(new[] { "Passed dateTimePickerAdv1 ShowCalendar True" }, Printed(() => server.ShowCalendar(true)));
+            // The none button's step clears the selection.
+            Assert.Equal(new[] { "Passed dateTimePickerAdv1 SetNoValue \"No date is selected\"" }, Printed(() => server.SetNoValue("No date is selected")));
+            Assert.Empty(picker.Calendar.SelectedDates);
             Assert.Equal(new[] { "Passed dateTimePickerAdv1 PopupClose False" }, Printed(() => server.PopupClose(false)));
             Assert.False(picker.PopupWindow.Visible);
 
-            // A text that is no date reports nothing.
-            Assert.DoesNotContain(Printed(() => { server.ChangeValue(1, "no date"); server.SetNoValue("No date is selected"); }), line => line.StartsWith("Passed"));
+            // A text that is no date fails the step.
+            Assert.Equal(new[] { "Failed dateTimePickerAdv1 ChangeValue 1, \"no date\"" }, Printed(() => server.ChangeValue(1, "no date")));
             Assert.Equal(new DateTime(2026, 12, 25), picker.Value);
         }
     }

@@ -120,10 +120,10 @@ namespace Syncfusion.TestStudio.Tools
 				ReplayReportStep("CheckBoxAdvSet", EventStatus.evStatusPassed,new object[] {stateString});
 
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				// An exception here shows a message box and reports no step result.
-				MessageBox.Show(ex.ToString());
+				// An exception here reports the step as failed, so an unattended run is not held up.
+				ReplayReportStep("CheckBoxAdvSet", EventStatus.EVENT_STATUS_FAILED, new object[] {stateString});
 			}
 
 		}

@@ -109,7 +109,9 @@ namespace Syncfusion.TestStudio.Tools
         {
             Syncfusion.Windows.Forms.Tools.DateTimePickerAdv dateTimePicker = (Syncfusion.Windows.Forms.Tools.DateTimePickerAdv)base.SourceControl;
 
-            // SelectedDates must hold at least one date. With an empty selection the index throws.
+            // An empty selection, as the none button leaves, has no date to record.
+            if (dateTimePicker.Calendar.SelectedDates.Length == 0)
+                return;
             bool bVisible = dateTimePicker.Calendar.Visible;            
             string sCalValue = "";
             sCalValue = dateTimePicker.Calendar.SelectedDates[0].ToLongDateString();
@@ -132,7 +134,9 @@ namespace Syncfusion.TestStudio.Tools
             // the flag is true.
             bool bVisible = dateTimePicker.Calendar.Visible;            
             string sCalValue = "";
-            // SelectedDates must hold at least one date. With an empty selection the index throws.
+            // An empty selection, as the none button leaves, has no date to record.
+            if (dateTimePicker.Calendar.SelectedDates.Length == 0)
+                return;
             sCalValue = dateTimePicker.Calendar.SelectedDates[0].ToLongDateString();
             base.RecordFunction("SetCalendarValue", RecordingMode.HighLevelMode, bVisible, sCalValue);
         }
@@ -161,8 +165,7 @@ namespace Syncfusion.TestStudio.Tools
         /// </summary>
         public void CheckEnabled(object on, string checkState)
         {
-            // In every replay method an exception is written to the console and no step is
-            // reported, so a failed step never surfaces as Passed.
+            // In every replay method an exception reports the step as failed with its arguments.
             try
             {
                 PrepareForReplay();
@@ -183,9 +186,9 @@ namespace Syncfusion.TestStudio.Tools
 
                 ReplayReportStep("CheckEnabled", EventStatus.Passed, sON);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                System.Console.WriteLine(e.ToString());
+                ReplayReportStep("CheckEnabled", EventStatus.EVENT_STATUS_FAILED, on, checkState);
             }
         }
 
@@ -212,9 +215,9 @@ namespace Syncfusion.TestStudio.Tools
                 // recorded text.
                 ReplayReportStep("ChangeValue", EventStatus.Passed, dateTimePicker.Value.Date.ToLongDateString());
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                System.Console.WriteLine(e.ToString());
+                ReplayReportStep("ChangeValue", EventStatus.EVENT_STATUS_FAILED, on, dateTime);
             }
         }
 
@@ -255,9 +258,9 @@ namespace Syncfusion.TestStudio.Tools
                     // Reports the popup's visibility after the change, not the requested value.
                     ReplayReportStep("ShowPopupWindow", EventStatus.Passed, dateTimePicker.PopupWindow.Visible);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                System.Console.WriteLine(e.ToString());
+                ReplayReportStep("ShowPopupWindow", EventStatus.EVENT_STATUS_FAILED, visible, x, y);
             }
         }
 
@@ -276,9 +279,9 @@ namespace Syncfusion.TestStudio.Tools
                 }
                 ReplayReportStep("ShowCalendar", EventStatus.Passed, dateTimePicker.Calendar.Visible);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                System.Console.WriteLine(e.ToString());
+                ReplayReportStep("ShowCalendar", EventStatus.EVENT_STATUS_FAILED, visible);
             }
         }
 
@@ -299,9 +302,9 @@ namespace Syncfusion.TestStudio.Tools
                 }
                 ReplayReportStep("SetCalendarValue", EventStatus.Passed, dateTimePicker.Calendar.Visible, dateTimePicker.Calendar.Value.ToLongDateString());
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                System.Console.WriteLine(e.ToString());
+                ReplayReportStep("SetCalendarValue", EventStatus.EVENT_STATUS_FAILED, visible, calValue);
             }
         }      
 
@@ -326,9 +329,9 @@ namespace Syncfusion.TestStudio.Tools
                 }
                 ReplayReportStep("PopupClose", EventStatus.Passed, dateTimePicker.PopupWindow.Visible);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                System.Console.WriteLine(e.ToString());
+                ReplayReportStep("PopupClose", EventStatus.EVENT_STATUS_FAILED, visible);
             }
         }      
 
@@ -345,9 +348,9 @@ namespace Syncfusion.TestStudio.Tools
                 dateTimePicker.PopupWindow.Calendar.Value = Convert.ToDateTime(str);
                 ReplayReportStep("SetTodayValue", EventStatus.Passed, dateTimePicker.PopupWindow.Calendar.Value.ToLongDateString());
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                System.Console.WriteLine(e.ToString());
+                ReplayReportStep("SetTodayValue", EventStatus.EVENT_STATUS_FAILED, str);
             }
         }      
 
@@ -357,16 +360,16 @@ namespace Syncfusion.TestStudio.Tools
             {
                 PrepareForReplay();
                 Syncfusion.Windows.Forms.Tools.DateTimePickerAdv dateTimePicker = (Syncfusion.Windows.Forms.Tools.DateTimePickerAdv)base.SourceControl;
-                // The button is focused and shown first. The recorded string is then passed to
-                // Convert.ToDateTime and assigned to the calendar's value.
+                // The button is focused and shown first. The recorded string is a fixed text, not
+                // a date, so the button is clicked to clear the selection as it did when recorded.
                 dateTimePicker.PopupWindow.Calendar.NoneButton.Focus();
                 dateTimePicker.PopupWindow.Calendar.NoneButton.Show();
-                dateTimePicker.PopupWindow.Calendar.Value = Convert.ToDateTime(str);
-                ReplayReportStep("SetNoValue", EventStatus.Passed, dateTimePicker.PopupWindow.Calendar.Value.ToLongDateString());
+                dateTimePicker.PopupWindow.Calendar.NoneButton.PerformClick();
+                ReplayReportStep("SetNoValue", EventStatus.Passed, str);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                System.Console.WriteLine(e.ToString());
+                ReplayReportStep("SetNoValue", EventStatus.EVENT_STATUS_FAILED, str);
             }
         }      
 

@@ -89,20 +89,17 @@ namespace Syncfusion.TestStudio.Tools
                 // value, so it is converted rather than cast.
                 int ix = Convert.ToInt32(index);
                 tool.SelectedItem = ix;
-                // Replay writes the recorded text back onto the item, so the text shown after
-                // replay is the recorded one even if the item was renamed since recording.
-                tool.GroupBarItems[ix].Text = text;
                 tool.GroupBarItems[ix].Visible = true; 
 
                 // The step is logged with the values read back from the control after selection,
-                // not the raw arguments.
-                base.ReplayReportStep("SelectItem", EventStatus.EVENTSTATUS_GENERAL, new object[2] { tool.SelectedItem, tool.GroupBarItems[ix].Text });
+                // not the raw arguments. The recorded text is compared, not written back, so an
+                // item renamed since recording fails the step.
+                base.ReplayReportStep("SelectItem", tool.GroupBarItems[ix].Text == text ? EventStatus.EVENTSTATUS_GENERAL : EventStatus.EVENT_STATUS_FAILED, new object[2] { tool.SelectedItem, tool.GroupBarItems[ix].Text });
             }
-            catch(Exception ex)
+            catch(Exception)
             {  
-                // Any failure, including an index outside GroupBarItems, is shown in a dialog and
-                // not rethrown, so replay carries on and no step is reported.
-                MessageBox.Show(ex.ToString());
+                // Any failure, including an index outside GroupBarItems, reports the step as failed.
+                base.ReplayReportStep("SelectItem", EventStatus.EVENT_STATUS_FAILED, new object[2] { index, text });
             }
 
         }

@@ -123,8 +123,8 @@ namespace Syncfusion.TestStudio.Tools
         *************************************************/
         public void SelectItem(object index, string text)
         {
-            // Any failure, such as a bad index or a value that cannot be converted, is shown in a
-            // message box and no step is reported.
+            // Any failure, such as a bad index or a value that cannot be converted, reports the
+            // step as failed.
             try
             {
                 PrepareForReplay();
@@ -134,19 +134,17 @@ namespace Syncfusion.TestStudio.Tools
                 // to an int before being used as an item index.
                 int itemindex = Convert.ToInt32(index);
                 grpView.SelectedItem = itemindex;
-                // Replay overwrites the item's caption with the recorded text, so the control
-                // shows the recorded caption even if it has changed since recording.
-                grpView.GroupViewItems[itemindex].Text = text;
                 // Scrolling uses SelectedItem after assignment, so the item just selected is the
                 // one brought into view.
                 grpView.BringItemIntoView(grpView.SelectedItem);
 
-                // Generate a step when required
-                ReplayReportStep("SelectItem", EventStatus.vtPass,new Object[2] {grpView.SelectedItem,grpView.GroupViewItems[itemindex].Text });
+                // Generate a step when required. The recorded caption is compared, not written
+                // back, so an item renamed since recording fails the step.
+                ReplayReportStep("SelectItem", grpView.GroupViewItems[itemindex].Text == text ? EventStatus.vtPass : EventStatus.EVENT_STATUS_FAILED, new Object[2] {grpView.SelectedItem,grpView.GroupViewItems[itemindex].Text });
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
-                MessageBox.Show(e.ToString());
+                ReplayReportStep("SelectItem", EventStatus.EVENT_STATUS_FAILED, new Object[2] {index, text});
             }
         }
 
@@ -161,15 +159,14 @@ namespace Syncfusion.TestStudio.Tools
                 // DropItem replays exactly as SelectItem does; only the reported step name
                 // differs.
                 grpView.SelectedItem = itemindex;
-                grpView.GroupViewItems[itemindex].Text = text;
                 grpView.BringItemIntoView(grpView.SelectedItem);
 
                 // Generate a step when required
-                ReplayReportStep("DropItem", EventStatus.vtPass, new Object[2] { grpView.SelectedItem, grpView.GroupViewItems[itemindex].Text});
+                ReplayReportStep("DropItem", grpView.GroupViewItems[itemindex].Text == text ? EventStatus.vtPass : EventStatus.EVENT_STATUS_FAILED, new Object[2] { grpView.SelectedItem, grpView.GroupViewItems[itemindex].Text});
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
-                MessageBox.Show(e.ToString());
+                ReplayReportStep("DropItem", EventStatus.EVENT_STATUS_FAILED, new Object[2] {index, text});
             }
         }
         #endregion

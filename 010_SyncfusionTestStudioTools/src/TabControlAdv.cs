@@ -20,7 +20,8 @@ namespace Syncfusion.TestStudio.Tools
             // only be mapped to it.
             Syncfusion.Windows.Forms.Tools.TabControlAdv tabCtrlAdv = (Syncfusion.Windows.Forms.Tools.TabControlAdv)SourceControl;
             tabCtrlAdv.Click += new EventHandler(tabCtrlAdv_Click);
-            tabCtrlAdv.KeyDown += new KeyEventHandler(tabCtrlAdv_KeyDown);
+            // Keys are recorded when released, after the control has switched tabs.
+            tabCtrlAdv.KeyUp += new KeyEventHandler(tabCtrlAdv_KeyDown);
         }
         public override void ReleaseEventListener()
         {
@@ -28,7 +29,7 @@ namespace Syncfusion.TestStudio.Tools
             // Removal works with new delegate instances because delegates to the same method on
             // the same target compare equal.
             tabCtrlAdv.Click -= new EventHandler(tabCtrlAdv_Click);
-            tabCtrlAdv.KeyDown -= new KeyEventHandler(tabCtrlAdv_KeyDown);
+            tabCtrlAdv.KeyUp -= new KeyEventHandler(tabCtrlAdv_KeyDown);
         }
 
         void tabCtrlAdv_Click(object sender, EventArgs e)
@@ -63,16 +64,16 @@ namespace Syncfusion.TestStudio.Tools
             try
             {
                 Syncfusion.Windows.Forms.Tools.TabControlAdv tabCtrlAdv = (Syncfusion.Windows.Forms.Tools.TabControlAdv)SourceControl;
-                // Index is set first so the name and caption below land on the tab it selects.
+                // The recorded name and caption are compared with the tab the index selects, not
+                // written onto it, so a tab that moved or was renamed since recording fails the step.
                 tabCtrlAdv.SelectedIndex = Convert.ToInt32(index);
-                tabCtrlAdv.SelectedTab.Name = tabName;
-                tabCtrlAdv.SelectedTab.Text = tabText;
                 tabCtrlAdv.SelectedTab.Focus();
-                ReplayReportStep("SelectPage", EventStatus.EVENTSTATUS_GENERAL, tabCtrlAdv.SelectedTab.TabIndex, tabCtrlAdv.SelectedTab.Name, tabCtrlAdv.SelectedTab.Text );
+                bool same = tabCtrlAdv.SelectedTab.Name == tabName && tabCtrlAdv.SelectedTab.Text == tabText;
+                ReplayReportStep("SelectPage", same ? EventStatus.EVENTSTATUS_GENERAL : EventStatus.EVENT_STATUS_FAILED, tabCtrlAdv.SelectedIndex, tabCtrlAdv.SelectedTab.Name, tabCtrlAdv.SelectedTab.Text );
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                MessageBox.Show(e.ToString());
+                ReplayReportStep("SelectPage", EventStatus.EVENT_STATUS_FAILED, index, tabName, tabText);
             }
         }
         public override WND_MsgFilter GetWndMessageFilter()

@@ -21,7 +21,7 @@ namespace Syncfusion.Windows.Forms.Tools
     {
         const int CellWidth = 28, CellHeight = 20;
         DateTime value = DateTime.Today;
-        bool onDay;
+        bool onDay, none;
 
         internal MonthCalendarAdv()
         {
@@ -32,7 +32,14 @@ namespace Syncfusion.Windows.Forms.Tools
             Size = new Size(7 * CellWidth, 9 * CellHeight + 4);
             Controls.AddRange(new Control[] { TodayButton, NoneButton });
             TodayButton.Click += delegate { Value = DateTime.Today; };
-            NoneButton.Click += delegate { if (NoneButtonClick != null) NoneButtonClick(this, EventArgs.Empty); };
+            NoneButton.Click += delegate
+            {
+                // The none button clears the selection, then tells its listeners.
+                none = true;
+                Invalidate();
+                if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
+                if (NoneButtonClick != null) NoneButtonClick(this, EventArgs.Empty);
+            };
         }
 
         public event EventHandler SelectionChanged;
@@ -47,9 +54,10 @@ namespace Syncfusion.Windows.Forms.Tools
             get { return value; }
             set
             {
-                if (this.value == value)
+                if (this.value == value && !none)
                     return;
                 this.value = value;
+                none = false;
                 Invalidate();
                 if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
             }
@@ -57,7 +65,7 @@ namespace Syncfusion.Windows.Forms.Tools
 
         public DateTime[] SelectedDates
         {
-            get { return new[] { value }; }
+            get { return none ? new DateTime[0] : new[] { value }; }
         }
 
         DateTime FirstShown
@@ -109,7 +117,7 @@ namespace Syncfusion.Windows.Forms.Tools
             {
                 DateTime day = FirstShown.AddDays(i);
                 var cell = new Rectangle(i % 7 * CellWidth, (i / 7 + 2) * CellHeight, CellWidth, CellHeight);
-                if (day == value.Date)
+                if (day == value.Date && !none)
                     e.Graphics.FillRectangle(SystemBrushes.Highlight, cell);
                 Color color = day == value.Date ? SystemColors.HighlightText : day.Month == value.Month ? ForeColor : SystemColors.GrayText;
                 TextRenderer.DrawText(e.Graphics, day.Day.ToString(), Font, cell, color);
