@@ -95,6 +95,9 @@ namespace TestStudio.Tests
         {
             ToolKey();
             DevKey("8.0");
+            // With no backup yet, the config stays.
+            Run(Path.Combine(install, "BackUpReplacement.exe"), "");
+            Assert.Equal(Original, File.ReadAllText(config));
             Install();
             Run(Path.Combine(install, "BackUpReplacement.exe"), "");
 
@@ -135,6 +138,16 @@ namespace TestStudio.Tests
             Run("TestStudioVersionSwitcher.exe", "1.0 \"" + install + "\"");
             Assert.Contains("1.0 - This is not valid to be tested", Log("TestSwitcher.log"));
             Assert.Equal(Original, File.ReadAllText(config));
+        }
+
+        [Fact]
+        public void InstallWithANewerDevelopmentEnvironmentMerges20()
+        {
+            ToolKey();
+            DevKey("9.0");
+            Install();
+            // Seven added for 2.0; the CheckBoxAdv entry was there already.
+            Assert.Equal(7, DllNames().Count(n => n.Contains("\\Essential TestStudio\\bin\\2.0\\")));
         }
 
         [Fact]

@@ -60,14 +60,13 @@ namespace Appender
 
 				if (VSHighest!=null)
 				{
-                    // Only "7.1" and "8.0" are mapped; any other matching version leaves
-                    // appenderDll null, and the path built next becomes "\\\\swfconfig.xml" under
-                    // the script folder.
+                    // "7.1" gives the 1.1 servers; "8.0" and any newer matching version the 2.0 ones.
                     switch (VSHighest) {
                         case "7.1":
                             appenderDll="1.1";
                             break;
                         case "8.0":
+                        default:
                             appenderDll="2.0";
                             break;
                         }

@@ -25,8 +25,9 @@ namespace BackUpReplacement{
 				// Delete the existing config file
 				FileInfo configFileInfo = new FileInfo(configPath);				
 				// Deleting first lets the copy below succeed, because File.Copy without overwrite
-				// throws if the target exists. A missing file raises no error here.
-				configFileInfo.Delete();
+				// throws if the target exists. Without a backup to put in its place the config stays.
+				if(File.Exists(backupFolderPath + "\\swfconfig.xml"))
+					configFileInfo.Delete();
 				DirectoryInfo backupDirectory = new DirectoryInfo(backupFolderPath);
 				
 				if(backupDirectory.Exists){
