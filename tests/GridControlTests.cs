@@ -101,12 +101,13 @@ namespace TestStudio.Tests
 
             grid[2, 2].CellType = "ComboBox";
             grid[2, 2].ChoiceList.AddRange(new[] { "red", "green", "blue" });
-            server.SetCurrentCell(2, 2);
+            // The item comes from the combo box cell's own list, whichever cell was current.
+            server.SetCurrentCell(13, 1);
             server.SetCellData(2, 2, "2");
             Assert.Equal("blue", grid[2, 2].Text);
             string[] printed = null;
-            Assert.Equal(1, MessageBoxes(() => printed = Printed(() => server.SetCellData(2, 2, "green"))));
-            Assert.Empty(printed);
+            Assert.Equal(0, MessageBoxes(() => printed = Printed(() => server.SetCellData(2, 2, "green"))));
+            Assert.Equal(new[] { "Failed gridControl1 SetCellData 2, 2, \"green\"" }, printed);
         }
 
         [Fact]

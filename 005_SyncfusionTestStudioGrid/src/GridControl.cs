@@ -257,9 +257,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("BeginEdit", EventStatus.EV_STATUS_PASS);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("BeginEdit", EventStatus.EVENT_STATUS_FAILED);
             }
         }
 
@@ -292,9 +292,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("CellClick", EventStatus.EV_STATUS_PASS, row, col);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("CellClick", EventStatus.EVENT_STATUS_FAILED, row, col, button);
             }
         }
 
@@ -318,9 +318,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("CellDoubleClick", EventStatus.EV_STATUS_PASS, row, col);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("CellDoubleClick", EventStatus.EVENT_STATUS_FAILED, row, col);
             }
         }
 
@@ -341,9 +341,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("EndEdit", EventStatus.EV_STATUS_PASS);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("EndEdit", EventStatus.EVENT_STATUS_FAILED);
             }
         }
 
@@ -372,9 +372,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("MoveColumn", EventStatus.EV_STATUS_PASS, fromColumn, count, target);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("MoveColumn", EventStatus.EVENT_STATUS_FAILED, fromColumn, count, target);
             }
 
         }
@@ -399,9 +399,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("MoveRow", EventStatus.EV_STATUS_PASS , from, count, target);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("MoveRow", EventStatus.EVENT_STATUS_FAILED, from, count, target);
             }
         }
 
@@ -427,9 +427,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("PushButtonClick", EventStatus.EV_STATUS_PASS, row, col);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("PushButtonClick", EventStatus.EVENT_STATUS_FAILED, row, col);
             }
         }
 
@@ -451,9 +451,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("ResizeColumn", EventStatus.EV_STATUS_PASS, fromColumn, to, width);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("ResizeColumn", EventStatus.EVENT_STATUS_FAILED, fromColumn, to, width);
             }
  
         }
@@ -477,9 +477,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("ResizeRow", EventStatus.EV_STATUS_PASS, fromRow, to, height);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("ResizeRow", EventStatus.EVENT_STATUS_FAILED, fromRow, to, height);
             }
         }
 
@@ -512,9 +512,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("SelectRange", EventStatus.EV_STATUS_PASS, range,top,left,bottom,right);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("SelectRange", EventStatus.EVENT_STATUS_FAILED, range, top, left, bottom, right);
             }
         }
 
@@ -550,15 +550,14 @@ namespace Syncfusion.TestStudio.Grid
                     else if (grid[rowIndex, colIndex].CellType == "ComboBox")
                     {
                         // The stored string must be an integer index. int.Parse throws on anything
-                        // else, and the exception is caught below and shown in a message box.
+                        // else, and the exception is caught below and reported as a failed step.
                         int index = int.Parse(str);
+                        // The cell is made current first, so its own list is the one read below.
+                        grid.CurrentCell.MoveTo(rowIndex, colIndex);
                         GridCurrentCell cell = grid.CurrentCell;
                         GridComboBoxCellRenderer renderer = cell.Renderer as GridComboBoxCellRenderer;
                         if (renderer != null)
                         {
-                            // The list is read from the current cell's renderer, so the target
-                            // cell should be the current cell for the item to come from the right
-                            // list.
                             grid[rowIndex, colIndex].CellValue = renderer.ListBoxPart.Items[index];
                         }
                     }
@@ -569,9 +568,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("SetCellData", EventStatus.EV_STATUS_PASS, row, col, str);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(string.Format("Error :{0}" , exp.Message));
+                base.ReplayReportStep("SetCellData", EventStatus.EVENT_STATUS_FAILED, row, col, str);
             }
         }
 
@@ -595,9 +594,9 @@ namespace Syncfusion.TestStudio.Grid
                     base.ReplayReportStep("SetCurrentCell", EventStatus.EV_STATUS_PASS, row, col);
                 }
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("SetCurrentCell", EventStatus.EVENT_STATUS_FAILED, row, col);
             }
         }
 
@@ -622,9 +621,9 @@ namespace Syncfusion.TestStudio.Grid
 
                 base.ReplayReportStep("SetScrollPosition", EventStatus.EV_STATUS_PASS, vScrollPosition, hScrollPosition);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                MessageBox.Show(exp.Message);
+                base.ReplayReportStep("SetScrollPosition", EventStatus.EVENT_STATUS_FAILED, vScrollPosition, hScrollPosition);
             }
  
         }
@@ -671,7 +670,7 @@ namespace Syncfusion.TestStudio.Grid
                     return false;
             }
 
-            return true;
+            return false;
         }
 
         public object GetCellData(object row, object col)
@@ -725,9 +724,9 @@ namespace Syncfusion.TestStudio.Grid
 
                         base.ReplayReportStep("InsertColumn", EventStatus.EV_STATUS_PASS, insertAt, count);
                     }
-                    catch (Exception exp)
+                    catch (Exception)
                     {
-                        MessageBox.Show(exp.Message);
+                        base.ReplayReportStep("InsertColumn", EventStatus.EVENT_STATUS_FAILED, insertAt, count);
                     }
         }
 
@@ -749,9 +748,9 @@ namespace Syncfusion.TestStudio.Grid
 
                         base.ReplayReportStep("InsertRow", EventStatus.EV_STATUS_PASS, insertAt, count);
                     }
-                    catch (Exception exp)
+                    catch (Exception)
                     {
-                        MessageBox.Show(exp.Message);
+                        base.ReplayReportStep("InsertRow", EventStatus.EVENT_STATUS_FAILED, insertAt, count);
                     }
        }
 
@@ -775,9 +774,9 @@ namespace Syncfusion.TestStudio.Grid
 
                         base.ReplayReportStep("RemoveColumn", EventStatus.EV_STATUS_PASS, from, to);
                     }
-                    catch (Exception exp)
+                    catch (Exception)
                     {
-                        MessageBox.Show(exp.Message);
+                        base.ReplayReportStep("RemoveColumn", EventStatus.EVENT_STATUS_FAILED, from, to);
                     }
        }
 
@@ -801,9 +800,9 @@ namespace Syncfusion.TestStudio.Grid
 
                         base.ReplayReportStep("RemoveRow", EventStatus.EV_STATUS_PASS, from, to);
                     }
-                    catch (Exception exp)
+                    catch (Exception)
                     {
-                        MessageBox.Show(exp.Message);
+                        base.ReplayReportStep("RemoveRow", EventStatus.EVENT_STATUS_FAILED, from, to);
                     }
          }
         #endregion
