@@ -75,10 +75,15 @@ namespace TestStudio.Tests
             Assert.Equal(Lines("General grid SetCellData 1, 1, \"Zed\""), Printed(() => server.SetCellData(1, 1, "Zed")));
             Assert.Equal("Zed", people.Rows[0]["Name"]);
 
+            // A combo box value is the item of its own cell's list, whichever cell was current.
             grid.Model[2, 1].CellType = "ComboBox";
+            grid.Model[2, 1].ChoiceList.AddRange(new[] { "Dan", "Eve" });
+            server.SetCurrentCell(1, 2);
+            server.SetCellData(2, 1, "1");
+            Assert.Equal("Eve", people.Rows[1]["Name"]);
             string[] printed = null;
-            Assert.Equal(1, MessageBoxes(() => printed = Printed(() => server.SetCellData(2, 1, "first"))));
-            Assert.Empty(printed);
+            Assert.Equal(0, MessageBoxes(() => printed = Printed(() => server.SetCellData(2, 1, "first"))));
+            Assert.Equal(Lines("Failed grid SetCellData 2, 1, \"first\""), printed);
         }
 
         [Fact]
@@ -105,8 +110,7 @@ namespace TestStudio.Tests
             server.SortColumn(2, "SingleClick");
             Assert.Equal("Cid", server.GetCellData(1, 1));
 
-            // DeleteRow is reported with the fail status.
-            Assert.Equal(Lines("grid DeleteRow 1, 1", "Failed grid DeleteRow 1, 1"), Printed(() => server.DeleteRow(1, 1)));
+            Assert.Equal(Lines("grid DeleteRow 1, 1", "General grid DeleteRow 1, 1"), Printed(() => server.DeleteRow(1, 1)));
             Assert.Equal(2, server.GetRowCount());
             Assert.Equal(Lines("grid ExpandRow 2", "General grid ExpandRow 2"), Printed(() => server.ExpandRow(2)));
             Assert.Equal(Lines("grid CollapseRow 2", "General grid CollapseRow 2"), Printed(() => server.CollapseRow(2)));

@@ -287,11 +287,10 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 				gridGDBG.Update();
 			}
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			// Replay errors are shown in a message box and not thrown again, so the step does not
-			// fail through an exception.
-			MessageBox.Show( e.Message);
+			// Replay errors are reported as a failed step and not thrown again.
+			ReplayReportStep("BeginEdit", EventStatus.EVENTSTATUS_FAIL);
 		}
 	}
 		
@@ -320,9 +319,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("CellClick", EventStatus.EVENTSTATUS_GENERAL, row, col, button);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("CellClick", EventStatus.EVENTSTATUS_FAIL, row, col, button);
 		}
 	}
 	
@@ -343,9 +342,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("CellDoubleClick", EventStatus.EVENTSTATUS_GENERAL, row, col);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("CellDoubleClick", EventStatus.EVENTSTATUS_FAIL, row, col);
 		}
 	}
 	
@@ -362,9 +361,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("CollapseRow", EventStatus.EVENTSTATUS_GENERAL, rowIndex);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("CollapseRow", EventStatus.EVENTSTATUS_FAIL, rowIndex);
 		}
 	}
 
@@ -379,12 +378,11 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 				if(!gridGDBG.Visible) gridGDBG.Visible = true;
 				gridGDBG.DeleteRecordsAtRowIndex(from,to);
 			}
-			// This step is reported with the fail status, unlike the other steps.
-			ReplayReportStep("DeleteRow", EventStatus.EVENTSTATUS_FAIL,from,to);
+			ReplayReportStep("DeleteRow", EventStatus.EVENTSTATUS_GENERAL,from,to);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("DeleteRow", EventStatus.EVENTSTATUS_FAIL, from, to);
 		}
 	}
 	
@@ -402,9 +400,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("EndEdit", EventStatus.EVENTSTATUS_GENERAL);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("EndEdit", EventStatus.EVENTSTATUS_FAIL);
 		}
 	}
 
@@ -421,9 +419,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("ExpandRow", EventStatus.EVENTSTATUS_GENERAL, rowIndex);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("ExpandRow", EventStatus.EVENTSTATUS_FAIL, rowIndex);
 		}
 	}
 	
@@ -445,9 +443,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("MoveColumn", EventStatus.EVENTSTATUS_GENERAL, fromColumn, count, target);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("MoveColumn", EventStatus.EVENTSTATUS_FAIL, fromColumn, count, target);
 		}
 	}
 
@@ -470,9 +468,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("PushButtonClick", EventStatus.EVENTSTATUS_GENERAL, row, col);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("PushButtonClick", EventStatus.EVENTSTATUS_FAIL, row, col);
 		}
 	}
 	
@@ -490,9 +488,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("ResizeColumn", EventStatus.EVENTSTATUS_GENERAL, fromColumn, to, width);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("ResizeColumn", EventStatus.EVENTSTATUS_FAIL, fromColumn, to, width);
 		}
 	}
 
@@ -510,9 +508,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("ResizeRow", EventStatus.EVENTSTATUS_GENERAL, fromRow, to, height);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("ResizeRow", EventStatus.EVENTSTATUS_FAIL, fromRow, to, height);
 		}
 	}
 	
@@ -547,9 +545,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 				ReplayReportStep("SelectRange", EventStatus.EVENTSTATUS_GENERAL, range, top, left, bottom, right);
 			}
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("SelectRange", EventStatus.EVENTSTATUS_FAIL, range, top, left, bottom, right);
 		}
 	}
 	
@@ -575,10 +573,10 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 					if( gridGDBG.Model[iRow,iCol].CellType == "ComboBox")
 					{
 						// A non-numeric string throws here, and an index outside the list throws
-						// on the item lookup. Both are caught below and shown.
+						// on the item lookup. Both are caught below and reported as a failed step.
 						int index = Int32.Parse(str);
-						// The item list comes from the current cell's renderer, not from the cell
-						// at iRow and iCol. The target cell should be the current cell.
+						// The cell is made current first, so its own list is the one read below.
+						gridGDBG.CurrentCell.MoveTo(iRow,iCol);
 						GridCurrentCell curCell = gridGDBG.CurrentCell;
 						GridComboBoxCellRenderer combo = curCell.Renderer as GridComboBoxCellRenderer;
 						if( combo != null)
@@ -594,9 +592,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("SetCellData", EventStatus.EVENTSTATUS_GENERAL, row, col, str);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show(String.Format("Error :{0}", e.Message));
+			ReplayReportStep("SetCellData", EventStatus.EVENTSTATUS_FAIL, row, col, str);
 		}
 	}
 	
@@ -616,9 +614,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 				ReplayReportStep("SetCurrentCell", EventStatus.EVENTSTATUS_GENERAL, row, col);
 			}
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("SetCurrentCell", EventStatus.EVENTSTATUS_FAIL, row, col);
 		}
 	}
 	
@@ -638,9 +636,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("SetScrollPosition", EventStatus.EVENTSTATUS_GENERAL, vScrollPosition, hScrollPosition);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("SetScrollPosition", EventStatus.EVENTSTATUS_FAIL, vScrollPosition, hScrollPosition);
 		}
 	}
 	
@@ -660,9 +658,9 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 			}
 			ReplayReportStep("SortColumn", EventStatus.EVENTSTATUS_GENERAL, col, sortBehavior);
 		}
-		catch(Exception e)
+		catch(Exception)
 		{
-			MessageBox.Show( e.Message);
+			ReplayReportStep("SortColumn", EventStatus.EVENTSTATUS_FAIL, col, sortBehavior);
 		}
 	}
 	
@@ -699,7 +697,7 @@ public class GridDataBoundGrid : CustomServerBase, IGridDataBoundGridReplay
 				return false;
 		}
 		else
-			return true;
+			return false;
 	}
 	
 	public Object GetCellData(Object row, Object col)
