@@ -106,8 +106,8 @@ namespace TestStudio.Tests
             Assert.Equal(Line("grid SetCurrentCell \"0;1\", \"CustomerId\""), Printed(() => Top(0).NestedTables[0].Records[1].SetCurrent()).Last());
             // With two relations the table index comes first: the call of Bob is table 1, record 0.
             Assert.Equal(Line("grid SetCurrentCell \"1;1:0\", \"CustomerId\""), Printed(() => Top(1).NestedTables[1].Records[0].SetCurrent()).Last());
-            // Expanding and collapsing drop a leading "0;".
-            Assert.Equal(Lines("grid ExpandRecord \"1\""), Printed(() => Top(0).NestedTables[0].Records[1].IsExpanded = true));
+            // Expanding and collapsing record the whole path.
+            Assert.Equal(Lines("grid ExpandRecord \"0;1\""), Printed(() => Top(0).NestedTables[0].Records[1].IsExpanded = true));
             Assert.Equal(Lines("grid CollapseRecord \"2;0\""), Printed(() =>
             {
                 Top(2).NestedTables[0].Records[0].IsExpanded = true;
@@ -143,21 +143,22 @@ namespace TestStudio.Tests
             grid.Table.GetTableCellStyle(1, 1).CellType = "OriginalTextBox";
             server.SetCellData("0", "Name", "Anna");
             Assert.Equal(new object[] { "Anna", "Bo" }, new[] { customers.Rows[0]["Name"], customers.Rows[1]["Name"] });
-            // -1 only finds the last record's row: nothing is written, the step is reported.
+            // -1 writes the last record's row.
             Assert.Equal(Lines("Passed grid SetCellData \"-1\", \"Name\", \"X\""), Printed(() => server.SetCellData("-1", "Name", "X")));
-            Assert.Equal("Cid", customers.Rows[2]["Name"]);
+            Assert.Equal("X", customers.Rows[2]["Name"]);
             server.SetCellData("2;1", "Product", "Hat");
             Assert.Equal("Hat", orders.Rows[5]["Product"]);
 
             GridStyleInfo combo = grid.Table.GetTableCellStyle(3, 1);
             combo.CellType = "ComboBox";
             combo.ChoiceList.AddRange(new[] { "Cy", "Cyd" });
-            server.SetCurrentCell("2", "Name");
+            // The item comes from the combo box cell's own list, whichever cell was current.
+            server.SetCurrentCell("0", "Id");
             server.SetCellData("2", "Name", "1");
             Assert.Equal("Cyd", customers.Rows[2]["Name"]);
             string[] printed = null;
-            Assert.Equal(1, MessageBoxes(() => printed = Printed(() => server.SetCellData("2", "Name", "Cy"))));
-            Assert.Empty(printed);
+            Assert.Equal(0, MessageBoxes(() => printed = Printed(() => server.SetCellData("2", "Name", "Cy"))));
+            Assert.Equal(Lines("Failed grid SetCellData \"2\", \"Name\", \"Cy\""), printed);
         }
 
         [Fact]
@@ -170,7 +171,10 @@ namespace TestStudio.Tests
             Assert.Equal(Line("grid GroupBy \"Customers\", \"Vip\", \"Remove\""), Printed(() => server.GroupBy("Customers", "Vip", "Remove"))[0]);
             Assert.DoesNotContain(grid.Table.DisplayElements, e => e is Group);
 
-            Assert.Contains(Line("grid SortColumn \"Name\", \"Ascending\""), Printed(() => Click(grid.TableControl, At(grid.TableControl, 0, 1))));
+            // A header click records its own column, and the direction the sort takes.
+            string[] sorted = Printed(() => Click(grid.TableControl, At(grid.TableControl, 0, 1)));
+            Assert.Contains(Line("grid CellClick 0, \"Name\", \"Left\""), sorted);
+            Assert.Contains(Line("grid SortColumn \"Name\", \"Ascending\""), sorted);
             Assert.Contains(Line("grid SortColumn \"Name\", \"Descending\""), Printed(() => Click(grid.TableControl, At(grid.TableControl, 0, 1))));
             Assert.Equal("Cid", server.GetCellData(1, "Name"));
             server.SortColumn("Name", "Ascending");
@@ -180,21 +184,23 @@ namespace TestStudio.Tests
         }
 
         [Fact]
-        public void ExpandGroupNeedsAGroup()
+        public void ExpandGroupIsRecordedAndReplayedByItsCategory()
         {
             var server = Shop();
             server.GroupBy("Customers", "Vip", "Add");
             Group group = grid.Table.DisplayElements.OfType<Group>().Last();
             group.IsExpanded = false;
-            Assert.Equal(Lines("grid ExpandGroup \"- Vip: True (2 records)\"", "Passed grid ExpandGroup \"- Vip: True (2 records)\""), Printed(() => server.ExpandGroup(group)));
+            Assert.Equal(Lines("grid ExpandGroup \"True\"", "Passed grid ExpandGroup \"True\""), Printed(() => server.ExpandGroup("True")));
             Assert.True(group.IsExpanded);
-            Assert.Equal(Lines("Failed grid ExpandGroup \"- Vip: True (2 records)\""), Printed(() => server.ExpandGroup(group.ToString())));
+            Assert.Equal(Lines("Failed grid ExpandGroup \"Maybe\""), Printed(() => server.ExpandGroup("Maybe")));
         }
 
         [Fact]
         public void RecordsAndColumnsAreSelectedMovedAndResized()
         {
             var server = Shop();
+            server.SelectRecord(0, "Add");
+            // A further record joins the selection, and a remove takes off only its own record.
             Assert.Equal(Lines("grid SelectRecord 2, \"Add\"", "Passed grid SelectRecord 2, \"Add\""), Printed(() => server.SelectRecord(2, "Add")));
             Assert.Equal(Lines("grid SelectRecord 2, \"Remove\"", "Passed grid SelectRecord 2, \"Remove\""), Printed(() => server.SelectRecord(2, "Remove")));
 

@@ -250,11 +250,11 @@ namespace Syncfusion.TestStudio.Grid
 
         private void gridGGC_TableControlQueryAllowSortColumn(object sender, GridQueryAllowSortColumnEventArgs e)
         {
-            // The sort descriptor is looked up while the sort is being queried. Nothing is
-            // recorded when the column is not yet in SortedColumns.
+            // The sort is queried before it is done, so the direction the click gives is recorded:
+            // a column not yet sorted becomes ascending, a sorted one turns around.
             SortColumnDescriptor scol = e.TableControl.TableDescriptor.SortedColumns[e.Column.Name] ;
-            if(scol!=null)
-                 RecordFunction("SortColumn", RecordingMode.RECORDING_MODE_STANDARD,new object[]{e.Column.Name,scol.SortDirection.ToString()});
+            ListSortDirection direction = scol!=null && scol.SortDirection==ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
+            RecordFunction("SortColumn", RecordingMode.RECORDING_MODE_STANDARD,new object[]{e.Column.Name,direction.ToString()});
         }
 
         private void gridGGC_TableControlCellClick(object sender, GridTableControlCellClickEventArgs e)
@@ -267,16 +267,16 @@ namespace Syncfusion.TestStudio.Grid
                     SelectedButton = "Right";
             else if(e.Inner.MouseEventArgs.Button == System.Windows.Forms.MouseButtons.Middle)
                 SelectedButton = "Middle";
-            // The column name comes from the current cell, while the row comes from the click
-            // arguments. On replay the name is turned back into a column index.
-            GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(gridGGC.TableControl.CurrentCell.RowIndex,gridGGC.TableControl.CurrentCell.ColIndex);
+            // The row and the column name come from the clicked cell. On replay the name is turned
+            // back into a column index.
+            GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(e.Inner.RowIndex,e.Inner.ColIndex);
             RecordFunction("CellClick",RecordingMode.RECORDING_MODE_STANDARD, new object[]{e.Inner.RowIndex,window.TableCellIdentity.Column.Name,SelectedButton});
         }
 
         private void gridGGC_TableControlCellDoubleClick(object sender, GridTableControlCellClickEventArgs e)
         {
             SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
-            GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(gridGGC.TableControl.CurrentCell.RowIndex,gridGGC.TableControl.CurrentCell.ColIndex);
+            GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(e.Inner.RowIndex,e.Inner.ColIndex);
             RecordFunction("CellDoubleClick",RecordingMode.RECORDING_MODE_STANDARD, new object[]{e.Inner.RowIndex,window.TableCellIdentity.Column.Name});
         }
 
@@ -284,14 +284,8 @@ namespace Syncfusion.TestStudio.Grid
         {
             SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
 			string finalStr;
+            // The whole path is recorded: a path under top-level record 0 starts with "0;".
             finalStr= iterate(e.Record);
-            // At the top level, iterate starts every path with the top-level record index. Cutting
-            // a leading "0;" shortens expand and collapse paths that start under record 0. For
-            // example, "0;4" becomes "4", which replay then reads as top-level record 4.
-            if(finalStr.StartsWith("0;")) 
-            {
-                finalStr = finalStr.Substring(2,finalStr.Length-2);
-            }
             RecordFunction("ExpandRecord", RecordingMode.RECORDING_MODE_STANDARD,new object[]{finalStr});
         }
 
@@ -342,13 +336,8 @@ namespace Syncfusion.TestStudio.Grid
         {
             SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
             string finalStr;
+            // The whole path, as RecordExpanded records it.
                 finalStr = iterate(e.Record);
-            // Uses the same "0;" trimming as RecordExpanded, so collapse and expand paths stay in
-            // the same form.
-            if(finalStr.StartsWith("0;"))
-            {
-                finalStr = finalStr.Substring(2,finalStr.Length-2);
-            }
 
             RecordFunction("CollapseRecord",RecordingMode.RECORDING_MODE_STANDARD,new object[]{finalStr});
         }
@@ -444,7 +433,8 @@ namespace Syncfusion.TestStudio.Grid
  							
         private void gridGGC_GroupExpanded(object sender, GroupEventArgs e)
         {
-            RecordFunction("ExpandGroup",RecordingMode.RECORDING_MODE_STANDARD, new object[]{e.Group});
+            // The group's category is recorded; a live Group object cannot be written to a script.
+            RecordFunction("ExpandGroup",RecordingMode.RECORDING_MODE_STANDARD, new object[]{e.Group.Category});
         }
 
         #endregion
@@ -454,8 +444,8 @@ namespace Syncfusion.TestStudio.Grid
         {
             try
             {
-                // Every replay step first calls PrepareForReplay and then reports PASSED. Most
-                // steps catch exceptions by showing a message box instead of reporting a failure.
+                // Every replay step first calls PrepareForReplay and then reports PASSED. An
+                // exception reports the step FAILED with its arguments.
                 PrepareForReplay((uint)int.MaxValue);
                 if(SourceControl is SyncGridGroupingControl)
                 {
@@ -468,9 +458,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("BeginEdit", EventStatus.EVENT_STATUS_PASSED);
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("BeginEdit", EventStatus.EVENT_STATUS_FAILED);
             }
         }
 
@@ -502,9 +492,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("CellClick", EventStatus.EVENT_STATUS_PASSED,new object[]{row,col,button});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("CellClick", EventStatus.EVENT_STATUS_FAILED,new object[]{row,col,button});
             }
         }
 
@@ -528,9 +518,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("CellDoubleClick", EventStatus.EVENT_STATUS_PASSED,new object[]{row,col});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("CellDoubleClick", EventStatus.EVENT_STATUS_FAILED,new object[]{row,col});
             }
         }
         
@@ -561,9 +551,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("CollapseRecord", EventStatus.EVENT_STATUS_PASSED,new object[]{record});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("CollapseRecord", EventStatus.EVENT_STATUS_FAILED,new object[]{record});
             }
             
         }
@@ -582,9 +572,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("EndEdit", EventStatus.EVENT_STATUS_PASSED);
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("EndEdit", EventStatus.EVENT_STATUS_FAILED);
             }
         }
 
@@ -609,9 +599,9 @@ namespace Syncfusion.TestStudio.Grid
                 } 
                 ReplayReportStep("ExpandRecord", EventStatus.EVENT_STATUS_PASSED,new object[]{record});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("ExpandRecord", EventStatus.EVENT_STATUS_FAILED,new object[]{record});
             }
             
         }
@@ -623,9 +613,12 @@ namespace Syncfusion.TestStudio.Grid
                 PrepareForReplay((uint)int.MaxValue);
                 SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
                 if (!gridGGC.Visible) gridGGC.Visible = true;
-                // The recorded value must already be a Group object. If the cast fails, the step
-                // is reported as FAILED instead of showing a message.
-                Group theGroup = (Group)group;
+                // The recorded value is a group's category, looked up among the shown groups. If
+                // none has it, the step is reported as FAILED instead of showing a message.
+                Group theGroup = null;
+                foreach(Element element in gridGGC.Table.DisplayElements)
+                    if(element is Group && System.Convert.ToString(((Group)element).Category)==System.Convert.ToString(group))
+                        theGroup = (Group)element;
                 theGroup.IsExpanded = true;
                 
                 ReplayReportStep("ExpandGroup", EventStatus.EVENT_STATUS_PASSED, new object[]{group});
@@ -656,9 +649,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("GroupBy", EventStatus.EVENT_STATUS_PASSED, new object[]{tablename,column});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("GroupBy", EventStatus.EVENT_STATUS_FAILED,new object[]{tablename,column,status});
             }
         }
 
@@ -684,9 +677,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("MoveColumn", EventStatus.EVENT_STATUS_PASSED,new object[] {fromColumn,count,target});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("MoveColumn", EventStatus.EVENT_STATUS_FAILED,new object[]{fromColumn,count,target});
             }
         }
 
@@ -710,9 +703,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("PushButtonClick", EventStatus.EVENT_STATUS_PASSED,new object[]{row,col});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("PushButtonClick", EventStatus.EVENT_STATUS_FAILED,new object[]{row,col});
             }
         }
 
@@ -736,9 +729,9 @@ namespace Syncfusion.TestStudio.Grid
                 ReplayReportStep("ResizeColumn", EventStatus.EVENT_STATUS_PASSED,new object[]{fromColumn,to,width});
 
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("ResizeColumn", EventStatus.EVENT_STATUS_FAILED,new object[]{fromColumn,to,width});
             }
         }
 
@@ -755,9 +748,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("ResizeRow", EventStatus.EVENT_STATUS_PASSED,new object[]{fromRow,to,height});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("ResizeRow", EventStatus.EVENT_STATUS_FAILED,new object[]{fromRow,to,height});
             }
         }
 
@@ -777,9 +770,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("SelectRange", EventStatus.EVENT_STATUS_PASSED,new object[]{range,top, left,bottom,right});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("SelectRange", EventStatus.EVENT_STATUS_FAILED,new object[]{range,top,left,bottom,right});
             }
         }
 
@@ -795,21 +788,20 @@ namespace Syncfusion.TestStudio.Grid
                     gridGGC.Focus();
                     int recIndex;
                     recIndex = System.Convert.ToInt32 (RecordIndex);
-                    // The selection is cleared first, so after an "Add" only the replayed record
-                    // is selected.
-                    gridGGC.Table.SelectedRecords.Clear();
+                    // The index was recorded among the unsorted records, and each recorded add or
+                    // remove changes only that record's selection.
                     if(status=="Add")
-                        gridGGC.Table.SelectedRecords.Add(gridGGC.Table.Records[recIndex]);
+                        gridGGC.Table.SelectedRecords.Add(gridGGC.Table.UnsortedRecords[recIndex]);
                     else if(status=="Remove")
-                        gridGGC.Table.SelectedRecords.Remove (gridGGC.Table.Records[recIndex]);
+                        gridGGC.Table.SelectedRecords.Remove (gridGGC.Table.UnsortedRecords[recIndex]);
                     // The PASSED report is inside the grid check, so nothing is reported for other
                     // control types.
                     ReplayReportStep("SelectRecord", EventStatus.EVENT_STATUS_PASSED,new object[]{RecordIndex,status});
                 }
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("SelectRecord", EventStatus.EVENT_STATUS_FAILED,new object[]{RecordIndex,status});
             }
         }
 
@@ -836,6 +828,7 @@ namespace Syncfusion.TestStudio.Grid
                     {
                         // Record number -1 selects the last record row among the table elements.
                         // Any other number is looked up in Records and then in the elements.
+                        Record record = null;
                         if (recordNumber == -1)
                         {
                             foreach (Element element in gridGGC.Table.Elements)
@@ -843,17 +836,18 @@ namespace Syncfusion.TestStudio.Grid
                                 if (element.Kind == DisplayElementKind.Record)
                                     rowIndex = gridGGC.Table.Elements.IndexOf(element);
                             }
+                            record = (Record)gridGGC.Table.Elements[rowIndex];
                         }
                         else
                         {
-                            Record record = gridGGC.Table.Records[recordNumber];
+                            record = gridGGC.Table.Records[recordNumber];
                             rowIndex = gridGGC.Table.Elements.IndexOf(record);
-                            int colIndex;
-                            colIndex = gridGGC.TableDescriptor.NameToField(colname);
-                            colIndex = gridGGC.TableDescriptor.FieldToColIndex(colIndex);
-                            GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(rowIndex,colIndex);
-                            placedata(gridGGC.TableControl, window, record, colname, str);
                         }
+                        int colIndex;
+                        colIndex = gridGGC.TableDescriptor.NameToField(colname);
+                        colIndex = gridGGC.TableDescriptor.FieldToColIndex(colIndex);
+                        GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(rowIndex,colIndex);
+                        placedata(gridGGC.TableControl, window, record, colname, str);
                     }
                     else
                     {
@@ -863,9 +857,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("SetCellData", EventStatus.EVENT_STATUS_PASSED,new object[]{row,col,str});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show ("Error :{0}" + excep.Message );
+                ReplayReportStep("SetCellData", EventStatus.EVENT_STATUS_FAILED,new object[]{row,col,str});
             }
         }
 
@@ -913,9 +907,9 @@ namespace Syncfusion.TestStudio.Grid
                     ReplayReportStep("SetCurrentCell", EventStatus.EVENT_STATUS_PASSED,new object[]{row,col});
                 }
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("SetCurrentCell", EventStatus.EVENT_STATUS_FAILED,new object[]{row,col});
             }
         }
 
@@ -933,9 +927,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("SetScrollPosition", EventStatus.EVENT_STATUS_PASSED,new object[]{vScrollPosition,hScrollPosition});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("SetScrollPosition", EventStatus.EVENT_STATUS_FAILED,new object[]{vScrollPosition,hScrollPosition});
             }
         }
 
@@ -960,9 +954,9 @@ namespace Syncfusion.TestStudio.Grid
                 }
                 ReplayReportStep("SortColumn", EventStatus.EVENT_STATUS_PASSED,new object[] {col,sortBehavior});
             }
-            catch (System.Exception excep)
+            catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show (excep.Message);
+                ReplayReportStep("SortColumn", EventStatus.EVENT_STATUS_FAILED,new object[]{col,sortBehavior});
             }
         }	 		    
         #endregion
@@ -994,10 +988,9 @@ namespace Syncfusion.TestStudio.Grid
                 colname2 = System.Convert.ToString (col);
                 SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
                 if(gridGGC.Visible==false) gridGGC.Visible = true;
-                // Only the column index from ColumnToRowColIndex is used, and it is passed through
-                // FieldToColIndex. The row is taken as a display row index of the top-level table.
+                // Only the column index from ColumnToRowColIndex is used; it is already a grid
+                // column index. The row is taken as a display row index of the top-level table.
                 gridGGC.TableDescriptor.ColumnToRowColIndex(colname2, out tempIndex,out colIndex);
-                colIndex =  gridGGC.TableDescriptor.FieldToColIndex(colIndex);
                 GridTableCellStyleInfo currentStyle = gridGGC.Table.GetTableCellStyle(rowIndex,colIndex);
                 result = currentStyle.CellValue;
             }
@@ -1122,7 +1115,7 @@ namespace Syncfusion.TestStudio.Grid
         /// Writes one value into a record between BeginEdit and EndEdit and decodes it the same way
         /// AcceptedChanges encoded it. A check box value that is not "true", "false" or
         /// "indetermined" writes nothing. A combo box value must be an integer index that is valid
-        /// in the current renderer's list.
+        /// in the list of the record's cell.
         /// </summary>
         private void placedata (GridTableControl tbl, GridStyleInfo style, Record record, string column, string thedata)
         {
@@ -1141,8 +1134,9 @@ namespace Syncfusion.TestStudio.Grid
             else if(style.CellType =="ComboBox")
                 {
                     int val = int.Parse(thedata);
-                    // The combo list comes from the renderer of the table control's current cell.
-                    // It only matches the target column when that cell is current.
+                    // The combo list comes from the renderer of the table control's current cell,
+                    // so the record's cell in that column is made current first.
+                    tbl.CurrentCell.MoveTo(tbl.Table.DisplayElements.IndexOf(record),tbl.TableDescriptor.FieldToColIndex(tbl.TableDescriptor.NameToField(column)));
                     GridCurrentCell gCell = tbl.CurrentCell;
                     GridComboBoxCellRenderer comboRen = gCell.Renderer as GridComboBoxCellRenderer;
                     if (comboRen != null)

@@ -417,10 +417,11 @@ namespace Syncfusion.Windows.Forms.Grid.Grouping
             if (e.RowIndex != 0 || e.MouseEventArgs.Button != MouseButtons.Left)
                 return;
             GridColumnDescriptor column = TableDescriptor.Columns[e.ColIndex];
+            // The sort is queried before it is done.
+            owner.OnTableControlQueryAllowSortColumn(new GridQueryAllowSortColumnEventArgs(this, column));
             SortColumnDescriptor sorted = TableDescriptor.SortedColumns[column.Name];
             TableDescriptor.SortedColumns.Clear();
             TableDescriptor.SortedColumns.Add(column.Name, sorted != null && sorted.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending);
-            owner.OnTableControlQueryAllowSortColumn(new GridQueryAllowSortColumnEventArgs(this, column));
         }
 
         /// <summary>A click on a record's expander (the right end of its first cell) or on a group's caption opens or closes it.</summary>

@@ -160,6 +160,8 @@ namespace Syncfusion.Grouping
 
         public override DisplayElementKind Kind { get { return DisplayElementKind.Caption; } }
         public List<Record> Records { get { return Source(); } }
+        /// <summary>The grouped column's value that the group's records share.</summary>
+        public object Category { get; internal set; }
 
         public bool IsExpanded
         {
@@ -376,7 +378,7 @@ namespace Syncfusion.Grouping
                     var groupKey = Tuple.Create(container, key + "/" + column + "=" + same.Key);
                     Group group;
                     if (!groups.TryGetValue(groupKey, out group))
-                        groups[groupKey] = group = new Group(this, column + ": " + same.Key, null);
+                        groups[groupKey] = group = new Group(this, column + ": " + same.Key, null) { Category = same.Key };
                     group.Source = () => members;
                     shown.Add(group);
                     if (group.IsExpanded)
