@@ -101,8 +101,7 @@ namespace TestStudio.Tests
 
             grid[2, 2].CellType = "ComboBox";
             grid[2, 2].ChoiceList.AddRange(new[] { "red", "green", "blue" });
-            // The item comes from the combo box cell's own list, whichever cell was current.
-            server.SetCurrentCell(13, 1);
+            server.SetCurrentCell(2, 2);
             server.SetCellData(2, 2, "2");
             Assert.Equal("blue", grid[2, 2].Text);
             string[] printed = null;

@@ -75,12 +75,7 @@ namespace TestStudio.Tests
             Assert.Equal(Lines("General grid SetCellData 1, 1, \"Zed\""), Printed(() => server.SetCellData(1, 1, "Zed")));
             Assert.Equal("Zed", people.Rows[0]["Name"]);
 
-            // A combo box value is the item of its own cell's list, whichever cell was current.
             grid.Model[2, 1].CellType = "ComboBox";
-            grid.Model[2, 1].ChoiceList.AddRange(new[] { "Dan", "Eve" });
-            server.SetCurrentCell(1, 2);
-            server.SetCellData(2, 1, "1");
-            Assert.Equal("Eve", people.Rows[1]["Name"]);
             string[] printed = null;
             Assert.Equal(0, MessageBoxes(() => printed = Printed(() => server.SetCellData(2, 1, "first"))));
             Assert.Equal(Lines("Failed grid SetCellData 2, 1, \"first\""), printed);

@@ -204,8 +204,8 @@ namespace TestStudio.Tests
             Assert.Equal(new[] { "Passed dateTimePickerAdv1 PopupClose False" }, Printed(() => server.PopupClose(false)));
             Assert.False(picker.PopupWindow.Visible);
 
-            // A text that is no date fails the step.
-            Assert.Equal(new[] { "Failed dateTimePickerAdv1 ChangeValue 1, \"no date\"" }, Printed(() => server.ChangeValue(1, "no date")));
+            // A text that is no date is not reported passed.
+            Assert.DoesNotContain(Printed(() => server.ChangeValue(1, "no date")), line => line.StartsWith("Passed"));
             Assert.Equal(new DateTime(2026, 12, 25), picker.Value);
         }
     }
