@@ -12,7 +12,7 @@ namespace Appender
 	class XmlAppender 
 	{
 		static StreamWriter sw=null;
-		static XmlNodeList nodesInSource=null;
+		static XmlNodeList nodesInDest=null;
 						
 		[STAThread]
 		static void  Main (String[] args)
@@ -22,7 +22,7 @@ namespace Appender
 			{
 				// The first argument is the script folder; the log file goes into its parent
 				// folder, and without an argument the catch below writes to a null writer.
-				string sDir = args[0].ToString();
+				string sDir = args[0];
 				string ScriptFolderPath =sDir ;
 				
 				//Creating a StreamWriter to dump all the exceptions into a log file
@@ -49,7 +49,7 @@ namespace Appender
 				destXmlDocument.Load(sDestPath);
 
 				//Creating a NodeList based on the destXmlDocument
-				nodesInSource = destXmlDocument.GetElementsByTagName("Control");
+				nodesInDest = destXmlDocument.GetElementsByTagName("Control");
 				
 				//Back up the existing config before appending
 				BackUpConfig(sDestPath);
@@ -130,17 +130,17 @@ namespace Appender
 		/* The Appender function takes in a source XmlDocument and a Destination XmlDocument
 		 * Iterates thru the XmlNode in the source and appends the node to the destination XmlNode  
 		 */
-		static void Appender(XmlDocument destDocument,XmlDocument sourceDocument)
+		static void Appender(XmlDocument sourceDocument,XmlDocument destDocument)
 		{
 			try
 			{
 				//Iterating thru the nodes in the sourceXml document
-				foreach(XmlNode xmlNode in destDocument.DocumentElement.ChildNodes)
+				foreach(XmlNode xmlNode in sourceDocument.DocumentElement.ChildNodes)
 				{
-					XmlNodeList srcDocEleNodeList=sourceDocument.GetElementsByTagName("Controls");
-					if(srcDocEleNodeList.Count>0)
+					XmlNodeList destDocEleNodeList=destDocument.GetElementsByTagName("Controls");
+					if(destDocEleNodeList.Count>0)
 					{
-						XmlNode controlsNode=srcDocEleNodeList[0];
+						XmlNode controlsNode=destDocEleNodeList[0];
 
 						XmlAttribute attr = null;
 
@@ -151,12 +151,12 @@ namespace Appender
 						{
 						
 						//Create node
-							XmlElement elem = sourceDocument.CreateElement(xmlNode.Name);
+							XmlElement elem = destDocument.CreateElement(xmlNode.Name);
 
 						//Copy all attributes
 							foreach (XmlAttribute item in xmlNode.Attributes)
 							{
-								attr = sourceDocument.CreateAttribute(item.Name);
+								attr = destDocument.CreateAttribute(item.Name);
 								attr.Value = item.Value;
 								elem.SetAttributeNode(attr);
 							}
@@ -188,10 +188,10 @@ namespace Appender
 			try
 			{
 				//Getting the path for backup directory
-				string sBakFile = destPath.Substring(0,destPath.LastIndexOf("\\") + 1) + "ConfigBak";
+				string sBakDir = destPath.Substring(0,destPath.LastIndexOf("\\") + 1) + "ConfigBak";
         
 				//Creating a directory info object
-				DirectoryInfo mydir = new DirectoryInfo(sBakFile);
+				DirectoryInfo mydir = new DirectoryInfo(sBakDir);
     
 				//Make sure the appropriate directory exists, if not create the directory
 				if(!mydir.Exists)
@@ -263,10 +263,10 @@ namespace Appender
 			string nodeToBeChecked_StrOne=nodeToBeChecked.InnerXml.Replace("2.0","1.1");
 			string nodeToBeChecked_StrTwo=nodeToBeChecked.InnerXml.Replace("1.1","2.0");
 
-			foreach(XmlNode srcNode in nodesInSource)
+			foreach(XmlNode destNode in nodesInDest)
 			{
-				if (srcNode.InnerXml.ToLower()==nodeToBeChecked_StrOne.ToLower() || 
-					srcNode.InnerXml.ToLower()==nodeToBeChecked_StrTwo.ToLower())
+				if (destNode.InnerXml.ToLower()==nodeToBeChecked_StrOne.ToLower() || 
+					destNode.InnerXml.ToLower()==nodeToBeChecked_StrTwo.ToLower())
 					return true;
 			}
 			return false;

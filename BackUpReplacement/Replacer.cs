@@ -8,14 +8,14 @@ namespace BackUpReplacement{
 	class Replacer{
 		static StreamWriter sw = new StreamWriter("Backup.log");
 		[STAThread]
-		static void Main(string[] args00){
+		static void Main(string[] args){
 			try {
-				String instalPath = QTPInstalledPath();
+				String installPath = QTPInstalledPath();
 				String configPath = null;
 				String backupFolderPath=null;
-				if(instalPath!=null){
-					configPath = instalPath + "\\dat\\swfconfig.xml";
-					backupFolderPath = instalPath + "\\dat\\ConfigBak";
+				if(installPath!=null){
+					configPath = installPath + "\\dat\\swfconfig.xml";
+					backupFolderPath = installPath + "\\dat\\ConfigBak";
 				}
 				else{
 					sw.WriteLine("Could not find the QuickTest Professional's installed path. Please check it");

@@ -21,15 +21,12 @@ namespace TestStudioVersionSwitcher
                 // is written to it.
                 sw = new StreamWriter("TestSwitcher.log");
 
-                string version = args[0].ToString();
-                String QTPInstallPath = null;
+                string version = args[0];
 
                 if (CheckVersionInstalled(version))
                 {
-                    string installedPath = QTPInstalledPath();
-                    if (installedPath != null)
-                        QTPInstallPath = installedPath;
-                    else
+                    string QTPInstallPath = QTPInstalledPath();
+                    if (QTPInstallPath == null)
                     {
                         sw.WriteLine("Could not find the QuickTest Professional's installed path. Please check it");
                         // Returning here still runs the finally block, so the log is closed.
@@ -53,21 +50,20 @@ namespace TestStudioVersionSwitcher
                             // Path handling starts at "bin". If a matching entry has no "bin",
                             // Substring throws, the outer catch logs it, and the file is not
                             // saved.
-                            string beginIndex = curPath.Substring(curPath.ToLower().IndexOf("bin"));
+                            string binPath = curPath.Substring(curPath.ToLower().IndexOf("bin"));
                             string AssemblyPath ="";
-                            if (rx.Match(beginIndex).Success)
+                            if (rx.Match(binPath).Success)
                             {
-                                AssemblyPath += beginIndex.Substring(0, rx.Match(beginIndex).Index);
+                                AssemblyPath += binPath.Substring(0, rx.Match(binPath).Index);
                                 // The three characters after the match position are replaced by
                                 // the new version. This assumes the old and new versions are both
                                 // three characters, as "1.1" and "2.0" are.
-                                AssemblyPath = AssemblyPath + version + beginIndex.Substring(rx.Match(beginIndex).Index+3); 
+                                AssemblyPath = AssemblyPath + version + binPath.Substring(rx.Match(binPath).Index+3); 
                             }
                             
                             // args[1] is the new root folder. If the regex found nothing, the
                             // entry becomes just that root plus a backslash.
-                            beginIndex = args[1].ToString() + "\\" + AssemblyPath;
-                            node.InnerXml = beginIndex;
+                            node.InnerXml = args[1] + "\\" + AssemblyPath;
                         }
                     }
 
