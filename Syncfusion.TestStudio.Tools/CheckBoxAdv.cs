@@ -53,8 +53,7 @@ namespace Syncfusion.TestStudio.Tools
 		void CheckBoxadv_Click(Object sender, System.EventArgs e)
 		{
 			Syncfusion.Windows.Forms.Tools.CheckBoxAdv oCheckBoxAdv = (Syncfusion.Windows.Forms.Tools.CheckBoxAdv)SourceControl;
-			string stateString="";
-				stateString=(GetCheckSetStringClick(oCheckBoxAdv.CheckState));
+			string stateString=GetCheckSetStringClick(oCheckBoxAdv.CheckState);
 
 				RecordFunction("CheckBoxAdvSet", RecordingMode.recmdSelectClick, new object[] { stateString });
 
@@ -67,8 +66,7 @@ namespace Syncfusion.TestStudio.Tools
 			// Only Space and Enter are recorded. Other keys produce no step.
 			if(e.KeyCode==Keys.Space|| e.KeyCode==Keys.Enter)
 			{
-					string stateString="";
-					stateString=(GetCheckSetStringKey(oCheckBoxAdv.CheckState));
+					string stateString=GetCheckSetStringKey(oCheckBoxAdv.CheckState);
 					
 					RecordFunction("CheckBoxAdvSet", RecordingMode.recmdSelectClick, new object[] { stateString });
 			}
@@ -78,8 +76,7 @@ namespace Syncfusion.TestStudio.Tools
 		void CheckBoxadv_DoubleClick(Object sender, System.EventArgs e)
 		{
 			Syncfusion.Windows.Forms.Tools.CheckBoxAdv oCheckBoxAdv = (Syncfusion.Windows.Forms.Tools.CheckBoxAdv)SourceControl;
-			string stateString="";
-				stateString=(GetCheckSetStringClick(oCheckBoxAdv.CheckState));
+			string stateString=GetCheckSetStringClick(oCheckBoxAdv.CheckState);
 				RecordFunction("CheckBoxAdvSet", RecordingMode.recmdSelectClick, new object[] { stateString });
 		}
 		#endregion // end event handling
@@ -92,9 +89,8 @@ namespace Syncfusion.TestStudio.Tools
 			//The parameter specifies the maximum time to wait for a window
 			try
 			{
-				// 2147483647 is int.MaxValue passed as uint, the largest wait this call is given
-				// for the window.
-				PrepareForReplay(2147483647u);
+				// The largest wait this call is given for the window.
+				PrepareForReplay((uint)int.MaxValue);
 				Syncfusion.Windows.Forms.Tools.CheckBoxAdv oCheckBoxAdv = (Syncfusion.Windows.Forms.Tools.CheckBoxAdv)SourceControl;
 				// The comparison is case-sensitive. Any other string, including "Null", leaves the
 				// state unchanged.

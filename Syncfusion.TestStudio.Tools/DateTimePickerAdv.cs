@@ -113,8 +113,7 @@ namespace Syncfusion.TestStudio.Tools
             if (dateTimePicker.Calendar.SelectedDates.Length == 0)
                 return;
             bool bVisible = dateTimePicker.Calendar.Visible;            
-            string sCalValue = "";
-            sCalValue = dateTimePicker.Calendar.SelectedDates[0].ToLongDateString();
+            string sCalValue = dateTimePicker.Calendar.SelectedDates[0].ToLongDateString();
             base.RecordFunction("SetCalendarValue", RecordingMode.HighLevelMode, bVisible, sCalValue);
         }
 
@@ -133,11 +132,10 @@ namespace Syncfusion.TestStudio.Tools
             // The visibility flag gates the replay. SetCalendarValue applies the date only when
             // the flag is true.
             bool bVisible = dateTimePicker.Calendar.Visible;            
-            string sCalValue = "";
             // An empty selection, as the none button leaves, has no date to record.
             if (dateTimePicker.Calendar.SelectedDates.Length == 0)
                 return;
-            sCalValue = dateTimePicker.Calendar.SelectedDates[0].ToLongDateString();
+            string sCalValue = dateTimePicker.Calendar.SelectedDates[0].ToLongDateString();
             base.RecordFunction("SetCalendarValue", RecordingMode.HighLevelMode, bVisible, sCalValue);
         }
 
@@ -199,7 +197,6 @@ namespace Syncfusion.TestStudio.Tools
                 PrepareForReplay();
                 Syncfusion.Windows.Forms.Tools.DateTimePickerAdv dateTimePicker = (Syncfusion.Windows.Forms.Tools.DateTimePickerAdv)base.SourceControl;
                 int nOn = Convert.ToInt32(on);
-                string sDateTime = dateTime;
                 // Checked is set before Value, in the same order as the state is recorded.
                 if (nOn == 1)
                 {
@@ -292,13 +289,12 @@ namespace Syncfusion.TestStudio.Tools
                 PrepareForReplay();
                 Syncfusion.Windows.Forms.Tools.DateTimePickerAdv dateTimePicker = (Syncfusion.Windows.Forms.Tools.DateTimePickerAdv)base.SourceControl;
                 bool bVisible = Convert.ToBoolean(visible);
-                string sCalValue = calValue;
                 // With a false flag the value is not applied, and the report carries the
                 // calendar's current value instead.
                 if (bVisible== true)
                 {
                     dateTimePicker.Calendar.Visible = true;
-                    dateTimePicker.Calendar.Value = Convert.ToDateTime(sCalValue);
+                    dateTimePicker.Calendar.Value = Convert.ToDateTime(calValue);
                 }
                 ReplayReportStep("SetCalendarValue", EventStatus.Passed, dateTimePicker.Calendar.Visible, dateTimePicker.Calendar.Value.ToLongDateString());
             }

@@ -80,9 +80,8 @@ namespace Syncfusion.TestStudio.Tools
         {
             try
             {
-                // Prepares the source control for replay before it is touched; 0x7fffffff is the
-                // largest Int32 value.
-                this.PrepareForReplay(0x7fffffff);
+                // Prepares the source control for replay before it is touched, with the largest wait.
+                this.PrepareForReplay((uint)int.MaxValue);
 
                 Syncfusion.Windows.Forms.Tools.GroupBar tool = (Syncfusion.Windows.Forms.Tools.GroupBar)SourceControl;
                 // The recorded index may come back from the test script as a boxed or non-int

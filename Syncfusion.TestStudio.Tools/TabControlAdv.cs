@@ -21,7 +21,7 @@ namespace Syncfusion.TestStudio.Tools
             Syncfusion.Windows.Forms.Tools.TabControlAdv tabCtrlAdv = (Syncfusion.Windows.Forms.Tools.TabControlAdv)SourceControl;
             tabCtrlAdv.Click += new EventHandler(tabCtrlAdv_Click);
             // Keys are recorded when released, after the control has switched tabs.
-            tabCtrlAdv.KeyUp += new KeyEventHandler(tabCtrlAdv_KeyDown);
+            tabCtrlAdv.KeyUp += new KeyEventHandler(tabCtrlAdv_KeyUp);
         }
         public override void ReleaseEventListener()
         {
@@ -29,7 +29,7 @@ namespace Syncfusion.TestStudio.Tools
             // Removal works with new delegate instances because delegates to the same method on
             // the same target compare equal.
             tabCtrlAdv.Click -= new EventHandler(tabCtrlAdv_Click);
-            tabCtrlAdv.KeyUp -= new KeyEventHandler(tabCtrlAdv_KeyDown);
+            tabCtrlAdv.KeyUp -= new KeyEventHandler(tabCtrlAdv_KeyUp);
         }
 
         void tabCtrlAdv_Click(object sender, EventArgs e)
@@ -43,18 +43,15 @@ namespace Syncfusion.TestStudio.Tools
             RecordFunction("SelectPage", RecordingMode.RECORD_SEND_LINE, index, tabName, tabText);
         }
 
-        void tabCtrlAdv_KeyDown(object sender, KeyEventArgs e)
+        void tabCtrlAdv_KeyUp(object sender, KeyEventArgs e)
         {
             Syncfusion.Windows.Forms.Tools.TabControlAdv tabCtrlAdv = (Syncfusion.Windows.Forms.Tools.TabControlAdv)SourceControl;
-            int index = 0;
-            string tabName = "";
-            string tabText = "";
             // Only Left, Right, Space and Ctrl+Tab record a step; other keys are ignored.
             if (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right || e.KeyCode == Keys.Space || (e.Control && e.KeyCode == Keys.Tab))
             {
-                tabName = tabCtrlAdv.SelectedTab.Name;
-                tabText = tabCtrlAdv.SelectedTab.Text;
-                index = tabCtrlAdv.SelectedIndex;
+                string tabName = tabCtrlAdv.SelectedTab.Name;
+                string tabText = tabCtrlAdv.SelectedTab.Text;
+                int index = tabCtrlAdv.SelectedIndex;
                 RecordFunction("SelectPage", RecordingMode.RECORD_SEND_LINE, index, tabName, tabText);
             }
         }
