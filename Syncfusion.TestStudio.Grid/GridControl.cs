@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Syncfusion.Windows.Forms.Grid;
 using System.ComponentModel;
-using Syncfusion.TestStudio.Grid;
 
 #pragma warning disable 0618
 namespace Syncfusion.TestStudio.Grid

@@ -143,7 +143,7 @@ namespace Syncfusion.TestStudio.Grid
                 {
                     //if this is normal grid
                     Record r = (Record)element;
-                    finalStr = iterate(r);
+                    finalStr = recordpath(r);
                     RecordFunction("SetCurrentCell",RecordingMode.RECORDING_MODE_STANDARD,new object[]{finalStr,ColName});
                 }
             }
@@ -218,7 +218,7 @@ namespace Syncfusion.TestStudio.Grid
                 {
                     //if this is normal grid
                     Record r = (Record)element;
-                    finalStr = iterate(r);
+                    finalStr = recordpath(r);
                     RecordFunction("SetCellData",RecordingMode.RECORDING_MODE_STANDARD,new object[]{finalStr,ColName,givenVal});
                 }
             }
@@ -269,23 +269,22 @@ namespace Syncfusion.TestStudio.Grid
                 SelectedButton = "Middle";
             // The row and the column name come from the clicked cell. On replay the name is turned
             // back into a column index.
-            GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(e.Inner.RowIndex,e.Inner.ColIndex);
-            RecordFunction("CellClick",RecordingMode.RECORDING_MODE_STANDARD, new object[]{e.Inner.RowIndex,window.TableCellIdentity.Column.Name,SelectedButton});
+            GridTableCellStyleInfo style = gridGGC.Table.GetTableCellStyle(e.Inner.RowIndex,e.Inner.ColIndex);
+            RecordFunction("CellClick",RecordingMode.RECORDING_MODE_STANDARD, new object[]{e.Inner.RowIndex,style.TableCellIdentity.Column.Name,SelectedButton});
         }
 
         private void gridGGC_TableControlCellDoubleClick(object sender, GridTableControlCellClickEventArgs e)
         {
             SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
-            GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(e.Inner.RowIndex,e.Inner.ColIndex);
-            RecordFunction("CellDoubleClick",RecordingMode.RECORDING_MODE_STANDARD, new object[]{e.Inner.RowIndex,window.TableCellIdentity.Column.Name});
+            GridTableCellStyleInfo style = gridGGC.Table.GetTableCellStyle(e.Inner.RowIndex,e.Inner.ColIndex);
+            RecordFunction("CellDoubleClick",RecordingMode.RECORDING_MODE_STANDARD, new object[]{e.Inner.RowIndex,style.TableCellIdentity.Column.Name});
         }
 
         private void gridGGC_RecordExpanded(object sender, RecordEventArgs e)
         {
-            SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
 			string finalStr;
             // The whole path is recorded: a path under top-level record 0 starts with "0;".
-            finalStr= iterate(e.Record);
+            finalStr= recordpath(e.Record);
             RecordFunction("ExpandRecord", RecordingMode.RECORDING_MODE_STANDARD,new object[]{finalStr});
         }
 
@@ -297,47 +296,46 @@ namespace Syncfusion.TestStudio.Grid
         /// example, record 3 in child table 1 of top-level record 2 gives "2;1:3", and the same
         /// record in child table 0 gives "2;3".
         /// </summary>
-        private string iterate(Record r)
+        private string recordpath(Record r)
         {
             string returnString="";
-            string ndtables="";
+            string tablePrefix="";
             string tablename;
             tablename = r.ParentTableDescriptor.GetName();
             SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
-            GridTableDescriptor childDescriptor = (GridTableDescriptor)gridGGC.GetTableDescriptor (tablename);
+            GridTableDescriptor childDescriptor = gridGGC.GetTableDescriptor (tablename);
             // The index comes from the parent's Records list, not from the display elements.
             // Sorting, grouping or collapsed rows therefore do not change the path.
             returnString = r.ParentDetails.Records.IndexOf(r).ToString();
             if(childDescriptor.ParentTableDescriptor != null)
             {
                 GridTable grTable = gridGGC.GetTable(tablename);
-                Record r2 = (Record)r.ParentChildTable.ParentNestedTable.ParentRecord;
+                Record parentRecord = (Record)r.ParentChildTable.ParentNestedTable.ParentRecord;
                 // Only the first top-level record is checked to decide whether table prefixes are
                 // written. Every record is assumed to have the same relation layout.
-                if(((Record)gridGGC.Table.Records[0]).NestedTables.Count >1)
+                if(gridGGC.Table.Records[0].NestedTables.Count >1)
                 {
-                    ndtables = r2.NestedTables.IndexOf(((SourceListDescriptor)grTable.ParentTableDescriptor).Name).ToString();
+                    tablePrefix = parentRecord.NestedTables.IndexOf(((SourceListDescriptor)grTable.ParentTableDescriptor).Name).ToString();
                     // Table index 0 is left out, so a single-relation path and a first-relation
                     // path look the same. The parsers below read a missing table index as 0.
-                    if(ndtables!="0")
-                        ndtables+=":";
+                    if(tablePrefix!="0")
+                        tablePrefix+=":";
                     else
-                        ndtables = "";
-                    if(r2!=null)
-                        return (iterate(r2) + ";" + ndtables + returnString);
+                        tablePrefix = "";
+                    if(parentRecord!=null)
+                        return (recordpath(parentRecord) + ";" + tablePrefix + returnString);
                 }
                 else
-                    return (iterate(r2) + ";" + returnString);
+                    return (recordpath(parentRecord) + ";" + returnString);
             }
-            return (ndtables + returnString);
+            return (tablePrefix + returnString);
         }
 
         private void gridGGC_RecordCollapsed(object sender, RecordEventArgs e)
         {
-            SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
             string finalStr;
             // The whole path, as RecordExpanded records it.
-                finalStr = iterate(e.Record);
+                finalStr = recordpath(e.Record);
 
             RecordFunction("CollapseRecord",RecordingMode.RECORDING_MODE_STANDARD,new object[]{finalStr});
         }
@@ -347,7 +345,7 @@ namespace Syncfusion.TestStudio.Grid
             SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
             int recIndex;
             // The deletion is recorded by its position in the display elements, with a count of 1.
-            recIndex = ((GridTable)gridGGC.Table).DisplayElements.IndexOf(e.Record);
+            recIndex = gridGGC.Table.DisplayElements.IndexOf(e.Record);
             RecordFunction("DeleteRow",  RecordingMode.RECORDING_MODE_STANDARD,new object[]{recIndex,1});
         }
 
@@ -438,7 +436,7 @@ namespace Syncfusion.TestStudio.Grid
         }
 
         #endregion
-        #region "Digital Events"
+        #region "Replay Methods"
 
         public void BeginEdit()
         {
@@ -471,10 +469,8 @@ namespace Syncfusion.TestStudio.Grid
                 PrepareForReplay((uint)int.MaxValue);
                 if(SourceControl is SyncGridGroupingControl)
                 {
-                    int rowIndex = 0;
-                    rowIndex = System.Convert.ToInt32(row);
-                    string colname="";
-                    colname = System.Convert.ToString(col);
+                    int rowIndex = System.Convert.ToInt32(row);
+                    string colname = System.Convert.ToString(col);
                     SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
                     if(gridGGC.Visible==false) gridGGC.Visible = true;
 
@@ -505,10 +501,8 @@ namespace Syncfusion.TestStudio.Grid
                 PrepareForReplay((uint)int.MaxValue);
                 if(SourceControl is SyncGridGroupingControl)
                 {
-                    int rowIndex = 0;
-                    rowIndex = System.Convert.ToInt32(row);
-                    string colname="";
-                    colname = System.Convert.ToString(col);
+                    int rowIndex = System.Convert.ToInt32(row);
+                    string colname = System.Convert.ToString(col);
                     SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
                     if(gridGGC.Visible==false) gridGGC.Visible = true;
 
@@ -664,13 +658,10 @@ namespace Syncfusion.TestStudio.Grid
                 {
                     SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
                     if(gridGGC.Visible==false) gridGGC.Visible = true;
-                    string sourceColumn="";
-                    string targetColumn="";
-                    int sourceColIndex =0,targetColIndex =0;
-                    sourceColumn = System.Convert.ToString (fromColumn);
-                    targetColumn = System.Convert.ToString (target);
-                    sourceColIndex= gridGGC.TableDescriptor.NameToField(sourceColumn);
-                    targetColIndex = gridGGC.TableDescriptor.NameToField (targetColumn);
+                    string sourceColumn = System.Convert.ToString (fromColumn);
+                    string targetColumn = System.Convert.ToString (target);
+                    int sourceColIndex= gridGGC.TableDescriptor.NameToField(sourceColumn);
+                    int targetColIndex = gridGGC.TableDescriptor.NameToField (targetColumn);
 					// Both columns are given by name and turned into field indexes. The count
 					// argument is only reported.
 					gridGGC.TableDescriptor.Columns.Move(sourceColIndex,targetColIndex); 
@@ -690,11 +681,9 @@ namespace Syncfusion.TestStudio.Grid
                 PrepareForReplay((uint)int.MaxValue);
                 if(SourceControl is SyncGridGroupingControl)
                 {
-                    int rowIndex = 0;
-                    rowIndex =System.Convert.ToInt32 (row);
-                    string colname="";
-                    colname=  System.Convert.ToString (col);
-                    int fieldIndex=0, colIndex;
+                    int rowIndex =System.Convert.ToInt32 (row);
+                    string colname=  System.Convert.ToString (col);
+                    int fieldIndex, colIndex;
                     SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
                     if(gridGGC.Visible==false) gridGGC.Visible = true;
                     fieldIndex  = gridGGC.TableDescriptor.NameToField(colname);
@@ -846,8 +835,8 @@ namespace Syncfusion.TestStudio.Grid
                         int colIndex;
                         colIndex = gridGGC.TableDescriptor.NameToField(colname);
                         colIndex = gridGGC.TableDescriptor.FieldToColIndex(colIndex);
-                        GridTableCellStyleInfo window = gridGGC.Table.GetTableCellStyle(rowIndex,colIndex);
-                        placedata(gridGGC.TableControl, window, record, colname, str);
+                        GridTableCellStyleInfo style = gridGGC.Table.GetTableCellStyle(rowIndex,colIndex);
+                        placedata(gridGGC.TableControl, style, record, colname, str);
                     }
                     else
                     {
@@ -941,8 +930,7 @@ namespace Syncfusion.TestStudio.Grid
                 if(SourceControl is SyncGridGroupingControl)
                 {
                     SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
-                    string colname="";
-                    colname = System.Convert.ToString(col);
+                    string colname = System.Convert.ToString(col);
                     if(gridGGC.Visible==false) gridGGC.Visible = true;
                     // Existing sorts are cleared first, so replay leaves a single-column sort. Any
                     // direction other than "Ascending" sorts descending.
@@ -980,17 +968,17 @@ namespace Syncfusion.TestStudio.Grid
             // Returns 0 when the source control is not the grouping grid.
             object result = 0;
             int rowIndex, colIndex, tempIndex;
-            string colname2;
+            string colname;
 
             if(SourceControl is SyncGridGroupingControl)
             {
                 rowIndex = System.Convert.ToInt32 (row);
-                colname2 = System.Convert.ToString (col);
+                colname = System.Convert.ToString (col);
                 SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
                 if(gridGGC.Visible==false) gridGGC.Visible = true;
                 // Only the column index from ColumnToRowColIndex is used; it is already a grid
                 // column index. The row is taken as a display row index of the top-level table.
-                gridGGC.TableDescriptor.ColumnToRowColIndex(colname2, out tempIndex,out colIndex);
+                gridGGC.TableDescriptor.ColumnToRowColIndex(colname, out tempIndex,out colIndex);
                 GridTableCellStyleInfo currentStyle = gridGGC.Table.GetTableCellStyle(rowIndex,colIndex);
                 result = currentStyle.CellValue;
             }
@@ -1016,19 +1004,19 @@ namespace Syncfusion.TestStudio.Grid
         /// Walks the path the same way expandcollapse does. At the last level it moves the current
         /// cell of that child table's own table control to the record row and the named column.
         /// </summary>
-        private void iteratecurrentcell(NestedTable tbl,string a,string column)
+        private void iteratecurrentcell(NestedTable tbl,string path,string column)
         {
             SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
             int tableNumber;
             int recordNumber,rowIndex;
             string remainString;
             int nextTable;
-            if(a!="")
+            if(path!="")
             {
-                tableNumber = returntable (a);
-                recordNumber = returnrecord (a);
-                remainString = remainingstring (a);
-                nextTable = nexttable(a);
+                tableNumber = returntable (path);
+                recordNumber = returnrecord (path);
+                remainString = remainingstring (path);
+                nextTable = nexttable(path);
                 rowIndex = 0;
                 if(remainString=="")
                 {
@@ -1064,19 +1052,19 @@ namespace Syncfusion.TestStudio.Grid
         /// Walks the path to the child table. At the last level it writes the value through
         /// placedata, using the style from that table's control.
         /// </summary>
-        private void setcell(NestedTable tbl,string a,string column, string str)
+        private void setcell(NestedTable tbl,string path,string column, string str)
         {
             SyncGridGroupingControl gridGGC = (SyncGridGroupingControl)SourceControl;
             int tableNumber;
             int recordNumber,rowIndex;
             string remainString;
             int nextTable;
-            if(a!="")
+            if(path!="")
             {               
-                tableNumber = returntable(a);
-                recordNumber = returnrecord(a);
-                remainString = remainingstring(a);
-                nextTable = nexttable (a);
+                tableNumber = returntable(path);
+                recordNumber = returnrecord(path);
+                remainString = remainingstring(path);
+                nextTable = nexttable (path);
                 rowIndex = 0;
                 if(remainString=="")
                 {
@@ -1117,7 +1105,7 @@ namespace Syncfusion.TestStudio.Grid
         /// "indetermined" writes nothing. A combo box value must be an integer index that is valid
         /// in the list of the record's cell.
         /// </summary>
-        private void placedata (GridTableControl tbl, GridStyleInfo style, Record record, string column, string thedata)
+        private void placedata (GridTableControl tableControl, GridStyleInfo style, Record record, string column, string thedata)
         {
             record.BeginEdit();
             if(style.CellType=="CheckBox")
@@ -1136,8 +1124,8 @@ namespace Syncfusion.TestStudio.Grid
                     int val = int.Parse(thedata);
                     // The combo list comes from the renderer of the table control's current cell,
                     // so the record's cell in that column is made current first.
-                    tbl.CurrentCell.MoveTo(tbl.Table.DisplayElements.IndexOf(record),tbl.TableDescriptor.FieldToColIndex(tbl.TableDescriptor.NameToField(column)));
-                    GridCurrentCell gCell = tbl.CurrentCell;
+                    tableControl.CurrentCell.MoveTo(tableControl.Table.DisplayElements.IndexOf(record),tableControl.TableDescriptor.FieldToColIndex(tableControl.TableDescriptor.NameToField(column)));
+                    GridCurrentCell gCell = tableControl.CurrentCell;
                     GridComboBoxCellRenderer comboRen = gCell.Renderer as GridComboBoxCellRenderer;
                     if (comboRen != null)
                     {
@@ -1153,9 +1141,9 @@ namespace Syncfusion.TestStudio.Grid
         /// A path is treated as a top-level record only when it has neither ';' nor ':'. For
         /// example, "5" is single, while "5;0" and "1:5" are not.
         /// </summary>
-        private bool IsSingleTable (string a )
+        private bool IsSingleTable (string path )
         {
-            if(a.IndexOf(";")==-1 ? a.IndexOf(":")==-1 :false)
+            if(path.IndexOf(";")==-1 ? path.IndexOf(":")==-1 :false)
                 return true;
 
             else
@@ -1167,28 +1155,28 @@ namespace Syncfusion.TestStudio.Grid
         /// Goes one level down per call until the remaining path is empty. Then it makes the target
         /// record current and sets its expanded state. An empty path does nothing.
         /// </summary>
-        private void expandcollapse(NestedTable tbl,string a, bool expcol)
+        private void expandcollapse(NestedTable tbl,string path, bool expand)
         {
             int tableNumber;
             int recordNumber;
             string remainString;
             int nextTable;
-            if(a!="")
+            if(path!="")
             {
-                tableNumber = returntable(a);
-                recordNumber = returnrecord(a);
-                remainString= remainingstring(a);
-                nextTable = nexttable(a);
+                tableNumber = returntable(path);
+                recordNumber = returnrecord(path);
+                remainString= remainingstring(path);
+                nextTable = nexttable(path);
                 if(remainString=="")
                 {
                     // The record is made current before it is expanded or collapsed.
                     tbl.Records[recordNumber].SetCurrent();
-                    tbl.Records[recordNumber].IsExpanded = expcol;
+                    tbl.Records[recordNumber].IsExpanded = expand;
                 }
                 else
                 {
                     tbl = tbl.Records[recordNumber].NestedTables[nextTable]; 
-                    expandcollapse(tbl,remainString,expcol);
+                    expandcollapse(tbl,remainString,expand);
                 }
             }
         }
@@ -1198,19 +1186,19 @@ namespace Syncfusion.TestStudio.Grid
         /// 0 when the segment has no ':' or the path has no ';'. For example, "1:3;4" gives 1, and
         /// "2;1:3" gives 0.
         /// </summary>
-        private int returntable(string a )
+        private int returntable(string path )
         {
-            if(a.IndexOf(";")!=-1)
+            if(path.IndexOf(";")!=-1)
             {
-                a = a.Substring(0,a.IndexOf(";"));
-                if(a.IndexOf(":") != -1)
-                    a = a.Substring(0,a.IndexOf(":"));
+                path = path.Substring(0,path.IndexOf(";"));
+                if(path.IndexOf(":") != -1)
+                    path = path.Substring(0,path.IndexOf(":"));
                 else 
-                    a = "0";
+                    path = "0";
             }
-            else a="0";
+            else path="0";
 
-            return  int.Parse(a);
+            return  int.Parse(path);
         }
 
         /// <summary>
@@ -1219,13 +1207,13 @@ namespace Syncfusion.TestStudio.Grid
         /// "2;1:3" gives 2, and "1:3" gives 3. Throws FormatException if that part is not an
         /// integer.
         /// </summary>
-        private int returnrecord(string a)
+        private int returnrecord(string path)
         {
-            if(a.IndexOf(";")!=-1)
-                a = a.Substring(0,a.IndexOf(";"));
-            if(a.IndexOf(":") !=-1)
-                a = a.Substring(a.IndexOf(":")+1, a.Length-(a.IndexOf(":")+1));
-            return int.Parse(a);		  
+            if(path.IndexOf(";")!=-1)
+                path = path.Substring(0,path.IndexOf(";"));
+            if(path.IndexOf(":") !=-1)
+                path = path.Substring(path.IndexOf(":")+1, path.Length-(path.IndexOf(":")+1));
+            return int.Parse(path);		  
         }
 
         /// <summary>
@@ -1234,26 +1222,26 @@ namespace Syncfusion.TestStudio.Grid
         /// The replay methods and the recursive walkers use it together with returnrecord for each
         /// segment.
         /// </summary>
-        private int nexttable(string a)
+        private int nexttable(string path)
         {
-            if(a.IndexOf(";")!=-1)
+            if(path.IndexOf(";")!=-1)
             {
-                a = a.Substring(a.IndexOf(";")+1,a.Length-a.IndexOf(";")-1);
-                if(a.IndexOf(";")!=-1)
-                    a = a.Substring(0,a.IndexOf(";"));
-                if(a.IndexOf(":") != -1)
-                    a= a.Substring(0,a.IndexOf(":"));
+                path = path.Substring(path.IndexOf(";")+1,path.Length-path.IndexOf(";")-1);
+                if(path.IndexOf(";")!=-1)
+                    path = path.Substring(0,path.IndexOf(";"));
+                if(path.IndexOf(":") != -1)
+                    path= path.Substring(0,path.IndexOf(":"));
                 else 
-                    a="0";
+                    path="0";
             }
             else
             {
-                if(a.IndexOf(":") != -1)
-                    a = a.Substring(0,a.IndexOf(":"));
+                if(path.IndexOf(":") != -1)
+                    path = path.Substring(0,path.IndexOf(":"));
                 else 
-                    a="0";
+                    path="0";
             }
-            return int.Parse(a);
+            return int.Parse(path);
         }
 
         /// <summary>
@@ -1261,10 +1249,10 @@ namespace Syncfusion.TestStudio.Grid
         /// Returns "" at the last level, and the recursive walkers stop there. For example, "2;1:3"
         /// gives "1:3".
         /// </summary>
-        private string remainingstring(string g)
+        private string remainingstring(string path)
         {
-            if(g.IndexOf(";")!=-1)
-                return (g.Substring(g.IndexOf(";")+1, g.Length-(g.IndexOf(";")+1)));
+            if(path.IndexOf(";")!=-1)
+                return (path.Substring(path.IndexOf(";")+1, path.Length-(path.IndexOf(";")+1)));
             return "";
         } 
 
